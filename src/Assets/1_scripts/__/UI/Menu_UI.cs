@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Menu_UI : MonoBehaviour
+{
+    private void Start()
+    {
+
+    }
+
+    private void Update()
+    {
+
+    }
+}

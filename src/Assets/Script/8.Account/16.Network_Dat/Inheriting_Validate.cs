@@ -1,0 +1,55 @@
+using UnityEngine;
+
+using ComponentModel = System.ComponentModel;
+using Newtonsoft.Json;
+
+using static Librarys;
+using static Lib_Cmn;
+
+//引き継ぎパスワード確認
+[JsonObject("Inheriting_Validate")]
+[System.Serializable]
+public class Inheriting_Validate : ErrorManager
+{
+    [JsonProperty("inheriting", DefaultValueHandling = DefaultValueHandling.Include)]
+    public type Type = new type();
+    public class type
+    {
+        [JsonProperty("validate", DefaultValueHandling = DefaultValueHandling.Include)]
+        public function Function = new function();
+        public class function
+        {
+
+            [JsonProperty("userId", DefaultValueHandling = DefaultValueHandling.Include, NullValueHandling = NullValueHandling.Ignore), ComponentModel.DefaultValue(0)]
+            public int userId;
+
+
+            [JsonProperty("user_id", DefaultValueHandling = DefaultValueHandling.Include, NullValueHandling = NullValueHandling.Ignore), ComponentModel.DefaultValue(0)]
+            public int user_id;
+
+
+            [JsonProperty("isError", DefaultValueHandling = DefaultValueHandling.Ignore, NullValueHandling = NullValueHandling.Ignore), ComponentModel.DefaultValue(false)]
+            public bool isError;
+
+
+            [JsonProperty("password", DefaultValueHandling = DefaultValueHandling.Include, NullValueHandling = NullValueHandling.Ignore), ComponentModel.DefaultValue("")]
+            public string password = string.Empty;
+        }
+    }
+
+    public Inheriting_Validate()
+    {
+
+    }
+
+    public Inheriting_Validate(string password, int userId)
+    {
+        this.Type.Function.password = password;
+        this.Type.Function.userId = userId;
+    }
+
+    public bool ErrorCheck()
+    {
+        return this.ErrorView(this.Type.Function.isError, "3-1");
+    }
+}
