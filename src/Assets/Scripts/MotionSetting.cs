@@ -193,7 +193,7 @@ public class MotionSetting : MonoBehaviour
         switch(vec)
         {
             case eVector.t:
-                int time = (int)MotionData.eTimeType.Time;
+                int time = (int)MotionData.eTime.Time;
                 switch (data.TimeType[time])
                 {
                     case MotionData.ePointType.Normal:
@@ -205,7 +205,7 @@ public class MotionSetting : MonoBehaviour
                 }
                 break;
             case eVector.s:
-                int speed = (int)MotionData.eTimeType.Speed;
+                int speed = (int)MotionData.eTime.Speed;
                 switch (data.TimeType[speed])
                 {
                     case MotionData.ePointType.Normal:
@@ -217,7 +217,7 @@ public class MotionSetting : MonoBehaviour
                 }
                 break;
             case eVector.l:
-                int limit = (int)MotionData.eTimeType.LimitTime;
+                int limit = (int)MotionData.eTime.Limit;
                 switch (data.TimeType[limit])
                 {
                     case MotionData.ePointType.Normal:
@@ -229,7 +229,7 @@ public class MotionSetting : MonoBehaviour
                 }
                 break;
             case eVector.u:
-                int func = (int)MotionData.eTimeType.Function;
+                int func = (int)MotionData.eTime.UpdateTime;
                 switch (data.TimeType[func])
                 {
                     case MotionData.ePointType.Normal:
@@ -2420,7 +2420,7 @@ public class MotionSetting : MonoBehaviour
 
                 switch (UVAnimationDataList[m].UVAnimationType)
                 {
-                    case MotionData.eUVAnimationType.Loop:
+                    case MotionData.eUVAnimationType.Slide:
                         do
                         {
                             int no = (int)(time * UVMax) + UVAnimationDataList[m].AnimationSize_Min + (UVAnimationDataList[m].StartUVNo- UVAnimationDataList[m].AnimationSize_Min);

@@ -698,7 +698,7 @@ public class UserManager : MonoBehaviour
 
     public IEnumerator LogInCor()
     {
-        if (SingletonMonoBehaviour<GameStateManager>.Instance.GetOldState() == GameStateManager.eGameState.Launch)
+        if (SingletonMonoBehaviour<GameStateManager>.Instance.GetOldState() == GameStateManager.eGameState.Title)
         {
             // 新規作成時
             if (UserAdd())
@@ -776,7 +776,7 @@ public class UserManager : MonoBehaviour
         Input.multiTouchEnabled = false;
         if (SingletonMonoBehaviour<TutorialManager>.Instance.bTutorialActive)
         {
-            if (SingletonMonoBehaviour<GameStateManager>.Instance.GetOldState() == GameStateManager.eGameState.Launch)
+            if (SingletonMonoBehaviour<GameStateManager>.Instance.GetOldState() == GameStateManager.eGameState.Title)
             {
                 // 初期化
                 ButtonSystem.nTutorialId = 0;

@@ -68,9 +68,9 @@ public class Configuration_UI : MonoBehaviour
         {
             if (GameStateManager.Instance.GameUIList[i].isActive == true)
             {
-                if (GameStateManager.Instance.GameUIList[i].MyState[0] == GameStateManager.eGameState.Top)
+                if (GameStateManager.Instance.GameUIList[i].MyState[0] == GameStateManager.eGameState.Title)
                 {
-                    Title_UI.isDigitaLogoView = false;
+                    Title_UI.isGarrirelLogoView = false;
                     GameStateManager.Instance.StateChange(GameStateManager.eGameState.Title);
                     break;
                 }

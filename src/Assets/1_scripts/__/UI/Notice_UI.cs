@@ -1,5 +1,5 @@
-using Company_AnotherGames;
-using Company_AnotherGames.type.function;
+using static Company_AnotherGames;
+using static Company_AnotherGames.type.function;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
