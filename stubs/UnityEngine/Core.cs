@@ -173,13 +173,23 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => store.Ints.TryGetValue(key, out var v) ? v : defaultValue;
     }
 
-    /// <summary>Resources: the assets the scene stand-in registers by path.</summary>
+    /// <summary>Resources: the assets the scene stand-in registers by path, and text files in the game's
+    /// Resources folder (copied beside the program) as TextAssets.</summary>
     public static class Resources
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         /// <summary>Scene stand-in: makes an asset loadable by its Resources path.</summary>
         public static void Add(string path, Object asset) => assets[path] = asset;
-        public static T Load<T>(string path) where T : Object => assets.TryGetValue(path, out var a) ? a as T : null;
+
+        public static T Load<T>(string path) where T : Object
+        {
+            if (assets.TryGetValue(path, out var a)) return a as T;
+            if (!typeof(T).IsAssignableFrom(typeof(TextAsset))) return null;
+            var folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? string.Empty);
+            var file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+            return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) } as T;
+        }
+
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
         internal static void Clear() => assets.Clear();
     }
@@ -209,6 +219,13 @@ namespace UnityEngine
         internal AssetBundleRequest(Object[] assets) { allAssets = assets; isDone = true; }
         public Object asset => allAssets.FirstOrDefault();
         public Object[] allAssets { get; }
+    }
+
+    public class TextAsset : Object
+    {
+        public TextAsset(byte[] bytes) { this.bytes = bytes; }
+        public byte[] bytes { get; }
+        public string text => System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
     }
 
     public class AudioClip : Object
