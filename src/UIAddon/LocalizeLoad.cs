@@ -1,8 +1,26 @@
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
+/// <summary>
+/// パス：GarrirelGames/Scripts/Common/UIAddon/LocalizeLoad
+/// 多言語の言語設定
+/// </summary>
+public class LocalizeLoad
+{
+    /// <summary>
+    /// 言語（名前はそのままサーバーに送る。番号は Resources/Localize/Localize.json の並び）
+    /// </summary>
+    public enum eLanguage
+    {
+        Japanese,
+        English,
+        ChineseSimplified,
+        ChineseTraditional,
+        Hindi,
+        Korean,
+        Spanish,
+        Arabic,
+    }
 
-// SKELETON: compile-only placeholder, to be written for real.
-public class LocalizeLoad { public enum eLanguage { Japanese, English, ChineseSimplified, ChineseTraditional, Hindi, Korean, Spanish, Arabic } public static eLanguage NowLanguage; }
+    /// <summary>
+    /// 現在の言語
+    /// </summary>
+    public static eLanguage NowLanguage = eLanguage.Japanese;
+}

@@ -127,6 +127,13 @@ namespace UnityEngine
             return condition();
         }
 
+        /// <summary>The phone pauses or resumes the app: OnApplicationPause(paused) on every live script.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (var mb in live.OfType<MonoBehaviour>().ToArray())
+                if (!mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnApplicationPause", paused, true);
+        }
+
         /// <summary>Every live component of a type on an active object (what a host looks at).</summary>
         public static IEnumerable<T> FindAll<T>() where T : Component =>
             live.OfType<T>().Where(c => !c.destroyed && c.gameObject.activeInHierarchy).ToArray();

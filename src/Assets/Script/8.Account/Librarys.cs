@@ -1,8 +1,13 @@
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
+/// <summary>
+/// 通信スキーマが using static で読み込む共通ライブラリ（中身なし）
+/// </summary>
+public static class Librarys
+{
+}
 
-// SKELETON: compile-only placeholder, to be written for real.
-public static class Librarys {} public static class Lib_Cmn {}
+/// <summary>
+/// 通信スキーマが using static で読み込む共通ライブラリ（中身なし）
+/// </summary>
+public static class Lib_Cmn
+{
+}

@@ -1,8 +1,77 @@
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.UI;
 
-// SKELETON: compile-only placeholder, to be written for real.
-public class ConnectingManager : SingletonMonoBehaviour<ConnectingManager> { public static ConnectingManager connectingManager; public static bool ConnectingCancel; public bool isConnecting()=>false; public void LoadViewEnd(){} }
+/// <summary>
+/// 通信中の表示と、起動時のロード画面
+/// </summary>
+public class ConnectingManager : SingletonMonoBehaviour<ConnectingManager>, IYESNOMessage
+{
+    public static ConnectingManager connectingManager;
+
+    /// <summary>
+    /// 通信失敗で再接続しなかった
+    /// </summary>
+    public static bool ConnectingCancel = false;
+
+    // 通信中の表示
+    public GameObject ConnectingObj;
+    // 起動時のロード画面
+    public GameObject LoadViewObj;
+
+    private int nConnectingCnt = 0;
+    private UnityAction<bool> retryAnswer;
+
+    void Awake()
+    {
+        connectingManager = this;
+        ConnectingObj.SetActive(false);
+    }
+
+    public bool isConnecting()
+    {
+        return nConnectingCnt > 0;
+    }
+
+    public void ConnectingStart()
+    {
+        nConnectingCnt++;
+        ConnectingObj.SetActive(true);
+    }
+
+    public void ConnectingEnd()
+    {
+        nConnectingCnt = Mathf.Max(0, nConnectingCnt - 1);
+        ConnectingObj.SetActive(nConnectingCnt > 0);
+    }
+
+    /// <summary>
+    /// 起動時のロード画面を終わる
+    /// </summary>
+    public void LoadViewEnd()
+    {
+        LoadViewObj.SetActive(false);
+    }
+
+    /// <summary>
+    /// 通信失敗時、再接続するか聞く
+    /// </summary>
+    public void RetryAsk(UnityAction<bool> answer)
+    {
+        retryAnswer = answer;
+        SingletonMonoBehaviour<MessageManager>.Instance.MessageView(new MessageManager.MessageTask("通信エラー".localize(), "通信に失敗しました。".localize() + "\n" + "再接続しますか？".localize(), MessageManager.eMessageType.YESNO, gameObject));
+    }
+
+    public void OnYES(int id)
+    {
+        SingletonMonoBehaviour<MessageManager>.Instance.MessageClose();
+        retryAnswer(true);
+    }
+
+    public void OnNO(int id)
+    {
+        SingletonMonoBehaviour<MessageManager>.Instance.MessageClose();
+        ConnectingCancel = true;
+        retryAnswer(false);
+        SingletonMonoBehaviour<GameStateManager>.Instance.StateChange(GameStateManager.eGameState.Title, -1, true);
+    }
+}

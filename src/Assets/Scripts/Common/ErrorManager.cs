@@ -11,7 +11,7 @@ public class ErrorManager
     public bool ErrorView(bool isError, string Code) {
         if (isError) {
 
-            SingletonMonoBehaviour<MessageManager>.Instance.MessageView(new MessageManager.MessageTask("エラー".localize(), "エラーが発生しました。".localize() + "\n\n" + "タイトルに戻ります。".localize() + "\n\n" + "サポートコード".localize() + "\n" + "[" + Code + "]", MessageManager.eMessageType.OK));
+            SingletonMonoBehaviour<MessageManager>.Instance.MessageView(new MessageManager.MessageTask("エラー".localize(), "エラーが発生しました。".localize() + "\n\n" + "タイトルに戻ります。".localize() + "\n\n" + "サポートコード".localize() + "\n" + "[" + Code + "]", MessageManager.eMessageType.OK, null, 0, true));
 
             return true;
 

@@ -1,8 +1,14 @@
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
-
-// SKELETON: compile-only placeholder, to be written for real.
-public class Plant_Move { public enum eMoveStat { Left, Right } }
+/// <summary>
+/// 左右の向き（Main の昼夜の流れの向きにも使う）
+/// </summary>
+public class Plant_Move
+{
+    /// <summary>
+    /// 向き
+    /// </summary>
+    public enum eMoveStat
+    {
+        Left,
+        Right,
+    }
+}

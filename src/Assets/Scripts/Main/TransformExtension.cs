@@ -1,8 +1,17 @@
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 
-// SKELETON: compile-only placeholder, to be written for real.
-public static class TransformExtension { public static void SetLocalEulerAnglesZ(this Transform t, float z){} }
+/// <summary>
+/// Transform の拡張メソッド
+/// </summary>
+public static class TransformExtension
+{
+    /// <summary>
+    /// ローカル角度の Z だけを変える（X・Y はそのまま）
+    /// </summary>
+    public static void SetLocalEulerAnglesZ(this Transform transform, float z)
+    {
+        Vector3 angles = transform.localEulerAngles;
+        angles.z = z;
+        transform.localEulerAngles = angles;
+    }
+}

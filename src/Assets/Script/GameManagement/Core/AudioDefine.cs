@@ -1,8 +1,6 @@
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
-
-// SKELETON: compile-only placeholder, to be written for real.
-namespace AudioDefine {}
+/// <summary>
+/// 音の定義の名前空間（PictureMenu_UI が using するだけ）
+/// </summary>
+namespace AudioDefine
+{
+}

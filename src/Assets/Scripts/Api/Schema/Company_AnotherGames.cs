@@ -1,8 +1,45 @@
-using System.Collections;
+using Newtonsoft.Json;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
+using System.ComponentModel;
 
-// SKELETON: compile-only placeholder, to be written for real.
-public class Company_AnotherGames : ErrorManager { public bool ErrorCheck()=>false; public type Type; public class type { public function Function; public class function { public List<GameList> gameList; public class GameList { public string icon, google, banner; } } } }
+// おすすめゲーム取得 Company_AnotherGamesAPI:Schema
+
+[System.Serializable, JsonObject("Company_AnotherGames")]
+public class Company_AnotherGames : ErrorManager
+{
+	[JsonProperty("company", DefaultValueHandling = DefaultValueHandling.Include)]
+	public type Type = new type();
+
+
+	public bool ErrorCheck(){
+		return ErrorView(Type.Function.isError, "3-1");
+	}
+
+	public class type
+	{
+		[JsonProperty("anotherGames", DefaultValueHandling = DefaultValueHandling.Include)]
+		public function Function = new function();
+
+		public class function
+		{
+			[JsonProperty("isError", DefaultValueHandling = DefaultValueHandling.Ignore, NullValueHandling = NullValueHandling.Ignore), DefaultValue(false)]
+			public bool isError;
+
+			[JsonProperty("gameList", DefaultValueHandling = DefaultValueHandling.Ignore, NullValueHandling = NullValueHandling.Ignore)]
+			public List<GameList> gameList = new List<GameList>();
+
+			public class GameList
+			{
+				[JsonProperty("icon", DefaultValueHandling = DefaultValueHandling.Ignore, NullValueHandling = NullValueHandling.Ignore), DefaultValue("")]
+				public string icon = System.String.Empty;
+				[JsonProperty("google", DefaultValueHandling = DefaultValueHandling.Ignore, NullValueHandling = NullValueHandling.Ignore), DefaultValue("")]
+				public string google = System.String.Empty;
+				[JsonProperty("banner", DefaultValueHandling = DefaultValueHandling.Ignore, NullValueHandling = NullValueHandling.Ignore), DefaultValue("")]
+				public string banner = System.String.Empty;
+
+			}
+
+		}
+
+	}
+}
