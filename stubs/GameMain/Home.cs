@@ -76,7 +76,25 @@ public static partial class GameMainScene
 
     static GameObject LogInBonusPrefab() => Prefab("LogInBonus", root => root.AddComponent<LogInBonus>());
 
-    static GameObject EventMessagePrefab() => Prefab("EventMessage", root => root.AddComponent<EventMessage>());
+    static GameObject EventMessagePrefab() => Prefab("EventMessage", root =>
+    {
+        var message = root.AddComponent<EventMessage>();
+        message.InSessionObj = UI("InSessionObj", root.transform, false);
+        message.OverviewObj = UI("OverviewObj", root.transform, false);
+        Button("OverviewClose", message.OverviewObj.transform, message, nameof(EventMessage.OverviewClose));
+        Button("RewardCheckOpen", message.OverviewObj.transform, message, nameof(EventMessage.RewardCheckOpen));
+        message.RewardCheckObj = UI("RewardCheckObj", root.transform, false);
+        Button("RewardCheckClose", message.RewardCheckObj.transform, message, nameof(EventMessage.RewardCheckClose));
+        message.SelectTeamObj = UI("SelectTeamObj", root.transform, false);
+        Button("Left", message.SelectTeamObj.transform, message, nameof(EventMessage.LeftSelectButton));
+        Button("Right", message.SelectTeamObj.transform, message, nameof(EventMessage.RightSelectButton));
+    });
 
-    static GameObject EventStatusPrefab() => Prefab("EventStatus", root => root.AddComponent<EventStatus>());
+    static GameObject EventStatusPrefab() => Prefab("EventStatus", root =>
+    {
+        var status = root.AddComponent<EventStatus>();
+        foreach (var handler in new[] { nameof(EventStatus.RewardCheckOpen), nameof(EventStatus.RewardCheckClose), nameof(EventStatus.OverviewOpen),
+            nameof(EventStatus.OverviewClose), nameof(EventStatus.EventResultOpen), nameof(EventStatus.EventResultClose), nameof(EventStatus.Close) })
+            Button(handler, root.transform, status, handler);
+    });
 }

@@ -80,6 +80,50 @@ public abstract class GameTest : IDisposable
         Player.LoadScene("Boot");
     }
 
+    /// <summary>The game closed and started again (a new process): PlayerPrefs and the server stay.</summary>
+    protected void Restart()
+    {
+        Player.Reset(DataPath);
+        ResetStatics();
+        StartGame();
+    }
+
+    /// <summary>A returning player at home: a first start in English up to the tutorial, the tutorial
+    /// counted as done, a restart, the title tap, the login, and every home pop-up answered.</summary>
+    protected void StartAtHome()
+    {
+        StartGame();
+        Until(() => In(State.Title) && GameMainScene.FindButton("StateMoveButton", "MainStateMove"));
+        Tap("Title_UI", "LanguageSelect", (int)LocalizeLoad.eLanguage.English);
+        Tap("StateMoveButton", "MainStateMove");
+        Until(() => In(State.Main) && SingletonMonoBehaviour<TutorialManager>.Instance.TutorialObj.activeSelf);
+        SaveData.GetInternalData().nTutorialNo = -1;
+        SaveData.Save();
+        Restart();
+        Until(() => In(State.Title) && GameMainScene.FindButton("StateMoveButton", "MainStateMove"));
+        Tap("StateMoveButton", "MainStateMove");
+        Until(() =>
+        {
+            if (In(State.Main) && GameStateManager.GetGameInstans(State.Main).GetComponent<Main>().isHomeActive) return true;
+            AnswerPopUp();
+            return false;
+        });
+    }
+
+    /// <summary>The home pop-ups a player answers on the way in (message boxes, login bonus, event, news, ads).</summary>
+    static void AnswerPopUp()
+    {
+        if (ConnectingManager.connectingManager.isConnecting()) return;
+        foreach (var (type, method) in new[] { ("MessageManager", "OKButton"), ("MessageManager", "YESButton"),
+            ("EventMessage", "OverviewClose"), ("EventMessage", "LeftSelectButton"), ("Main_UI", "NoticeClose") })
+        {
+            var button = GameMainScene.FindButton(type, method);
+            if (button) { button.OnClick(); return; }
+        }
+        var close = GameMainScene.FindButtonNamed("Close");
+        if (close) close.OnClick();
+    }
+
     protected static GameStateManager Game => SingletonMonoBehaviour<GameStateManager>.Instance;
 
     /// <summary>The game has settled in a state: no state change and no call to the server running.</summary>
