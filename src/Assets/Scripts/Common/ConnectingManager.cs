@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -72,6 +73,14 @@ public class ConnectingManager : SingletonMonoBehaviour<ConnectingManager>, IYES
         SingletonMonoBehaviour<MessageManager>.Instance.MessageClose();
         ConnectingCancel = true;
         retryAnswer(false);
+        StartCoroutine(BackToTitle());
+    }
+
+    // 通信を待っていた処理がキャンセルを見てから、タイトルに戻る
+    private IEnumerator BackToTitle()
+    {
+        yield return new WaitWhile(() => isConnecting());
+        yield return null;
         SingletonMonoBehaviour<GameStateManager>.Instance.StateChange(GameStateManager.eGameState.Title, -1, true);
     }
 }

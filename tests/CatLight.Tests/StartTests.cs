@@ -1,0 +1,61 @@
+using Newtonsoft.Json;
+using UnityEngine;
+using State = GameStateManager.eGameState;
+
+/// <summary>The start: title, language, a new player's account and tutorial, a returning player's login, pause and resume.</summary>
+public class StartTests : GameTest
+{
+    static Title_UI Title => GameStateManager.GetGameUIInstans(State.Title).GetComponent<Title_UI>();
+
+    [Fact]
+    public void AFirstStartShowsTheLogoOnceAndAsksTheLanguage()
+    {
+        StartGame();
+        Until(() => Game && Game.GetNowState() == State.Title && Title.GarrirelLogoObj.activeSelf);
+        Until(() => In(State.Title) && Title.TitleObj.activeSelf);
+        Assert.False(Title.GarrirelLogoObj.activeSelf);
+        Assert.True(Title.LanguageSelectObj.activeSelf);
+
+        Tap("Title_UI", "LanguageSelect", (int)LocalizeLoad.eLanguage.English);
+        Assert.False(Title.LanguageSelectObj.activeSelf);
+        Assert.Equal("Tap the screen to start", Shown("TapText"));
+
+        // 登録したプレイヤーの次の起動: 言語は覚えていて、聞かない
+        Tap("StateMoveButton", "MainStateMove");
+        Until(() => In(State.Main) && UserManager.userdata.UserId > 0);
+        Restart();
+        Until(() => In(State.Title) && Title.TitleObj.activeSelf);
+        Assert.False(Title.LanguageSelectObj.activeSelf);
+        Assert.Equal(LocalizeLoad.eLanguage.English, LocalizeLoad.NowLanguage);
+        Assert.Equal("Tap the screen to start", Shown("TapText"));
+    }
+
+    [Fact]
+    public void AReturningPlayerLogsInAndHomeShowsTheServersCoins()
+    {
+        StartAtHome();
+        string answer = null;
+        Game.StartCoroutine(Common.SendData(new User_Get(), s => answer = s));
+        Until(() => answer != null);
+        int coin = JsonConvert.DeserializeObject<User_Get>(answer).Type.Function.coin;
+        Assert.True(coin > 0);
+        Until(() => Shown("Coin") == (coin + SaveData.GetInternalData().nAddCoin).ToString("N0"));
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
+    public void AResumeOnAnotherDayGoesBackToTheTitle()
+    {
+        StartAtHome();
+        var messages = SingletonMonoBehaviour<MessageManager>.Instance;
+        while (messages.MessageObj.activeSelf) Tap("MessageManager", "OKButton");
+        Player.ApplicationPause(true);
+        var yesterday = DateTime.Now.AddDays(-1);
+        PlayerPrefs.SetString("Pause_Time_key", JsonConvert.SerializeObject(new Login_TimeGet(yesterday.Year, yesterday.Month, yesterday.Day, yesterday.Hour, yesterday.Minute, yesterday.Second)));
+        Player.ApplicationPause(false);
+
+        Until(() => messages.MessageText.text.Contains("date has changed"));
+        Tap("MessageManager", "OKButton");
+        Until(() => In(State.Title));
+    }
+}
