@@ -135,14 +135,14 @@ public class Photo_UI : MonoBehaviour
         {
             //Android
             string fileName = "ScreenShot" + ".png";
-            string dirPath = Application.persistentDataPath + "/../Library/ScreenShot/";
+            string dirPath = Application.persistentDataPath + "/ScreenShot/";
             SocialConnector.SocialConnector.Share(TextExtension.localize("#ネコライト"), string.Empty, dirPath + fileName);
             ShareResult();
         }else if( UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer )
         {
             //iPhone
             string fileName = "ScreenShot"  + ".png";
-            string dirPath =  Application.persistentDataPath + "/ScreenShot/";
+            string dirPath =  Application.persistentDataPath + "/../Library/ScreenShot/";
             SocialConnector.SocialConnector.Share(TextExtension.localize("#ネコライト"), string.Empty, dirPath + fileName);
             ShareResult();
         }
