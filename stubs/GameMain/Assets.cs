@@ -42,6 +42,7 @@ public static partial class GameMainScene
     {
         var model = root.AddComponent<MainObject>();
         root.AddComponent<ButtonSystem>();
+        model.GradationImage = Child<Image>("GradationImage", root.transform); // the first child: LightSelect_UI colours it
         root.AddComponent<MotionSetting>().bPlayOnAwake = false;
         model.MainMotion = root.GetComponent<MotionSetting>();
         model.ModelMain = Obj("ModelMain", root.transform);
@@ -56,21 +57,28 @@ public static partial class GameMainScene
         model.FaceList = Sprites(name + "_Face", 6);
     });
 
-    /// <summary>A creature: GetSwarm with a move type by its place, and a position motion that SwarmManager aims at its place.</summary>
+    /// <summary>A creature, inactive until SwarmManager places it: GetSwarm with the move type of its CSV row, a tap
+    /// button, and a position motion from where it is put (NowPoint) that SwarmManager aims at its place; moves in
+    /// steps (Crawl, Jump, SwimJump) are stop/go pairs, Rolling also turns.</summary>
     static GameObject CreaturePrefab(int no) => Prefab("CreaturePrefab_" + no, root =>
     {
-        var row = CSVLoad.CSVData["Creature"].GetNoData(no);
         var swarm = root.AddComponent<GetSwarm>();
-        swarm.moveType = (SwarmManager.eSwarmType)int.Parse(row[3]) switch
-        {
-            SwarmManager.eSwarmType.Fly => GetSwarm.eMoveType.Fly,
-            SwarmManager.eSwarmType.Up => GetSwarm.eMoveType.Dangle,
-            _ => GetSwarm.eMoveType.Walk,
-        };
+        swarm.moveType = System.Enum.Parse<GetSwarm.eMoveType>(CSVLoad.CSVData["Creature"].GetNoData(no)[6]);
         var motion = root.AddComponent<MotionSetting>();
-        motion.PosMotionDataList.Add(PosMotion(Vector3.zero, Vector3.zero, 2f));
+        int steps = swarm.moveType is GetSwarm.eMoveType.Crawl or GetSwarm.eMoveType.Jump or GetSwarm.eMoveType.SwimJump ? 4 : 1;
+        for (int i = 0; i < steps; i++) motion.PosMotionDataList.Add(PosMotion(Vector3.zero, Vector3.zero, 2f / steps));
+        foreach (var data in motion.PosMotionDataList)
+            data.PointType[(int)MotionData.ePoint.Start] = data.PointType[(int)MotionData.ePoint.Point1] = MotionData.ePointType.NowPoint;
+        if (swarm.moveType == GetSwarm.eMoveType.Rolling)
+        {
+            var turn = PosMotion(Vector3.zero, Vector3.zero, 2f);
+            turn.type = MotionData.eType.Angle;
+            motion.AngleMotionDataList.Add(turn);
+        }
         Child<SpriteRenderer>("Sprite", root.transform).sprite = Sprite("Creature_" + no);
         swarm.ChildMotion = root.transform.Find("Sprite").gameObject.AddComponent<MotionSetting>();
+        root.AddComponent<ButtonSystem>().Event.AddPersistentListener(swarm, nameof(GetSwarm.GetButton));
+        root.SetActive(false);
     });
 
     /// <summary>A linear position motion from one point to another over some seconds.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the Unity scene "Game_Main": the home screen (Main and Main_UI prefabs) and its pop-ups
-// (login bonus, event message, event status).
+// (login bonus with its slot, event message, event status).
 using UnityEngine;
 using UnityEngine.UI;
 using SwarmType = SwarmManager.eSwarmType;
@@ -22,13 +22,16 @@ public static partial class GameMainScene
         var swarm = Obj("Swarm", root.transform);
         main.swarmManager = swarm.AddComponent<SwarmManager>();
         main.swarmManager.main = main;
-        swarm.AddComponent<AdsCreature>();
         foreach (var (x, y, type) in SwarmPlaces)
         {
             var place = Obj(type + "Pos", swarm.transform);
             place.transform.localPosition = new Vector3(x, y, 0);
             main.swarmManager.SwarmLandPosList.Add(new SwarmManager.SwarmPosData { pos = place.transform, PosType = type });
         }
+        var ads = swarm.AddComponent<AdsCreature>();
+        ads.AdsObj = Button("Pigeon", swarm.transform, ads, nameof(AdsCreature.AdsButton)).gameObject;
+        ads.AdsObj.transform.localPosition = new Vector3(4, 1, 0);
+        ads.AdsObj.SetActive(false);
     });
 
     static GameObject HomeUI() => Prefab("Main_UI", root =>
@@ -41,6 +44,8 @@ public static partial class GameMainScene
         shot.ArCam.enabled = false;
 
         ui.batteryManager = Obj("Battery", root.transform).AddComponent<BatteryManager>();
+        ui.batteryManager.BatteryTimeText = Label("BatteryTime", ui.batteryManager.transform);
+        ui.batteryManager.BatteryGauge = Child<Image>("BatteryGauge", ui.batteryManager.transform);
         ui.CoinText = Label("Coin", root.transform);
         Button("Camera", root.transform, shot, nameof(ScreenShot.CaptchaScreen), null, 1);
         Button("Menu", root.transform, move, nameof(StateMoveButton.MenuStateMove), null, 2);
@@ -74,27 +79,86 @@ public static partial class GameMainScene
         ui.DayAndNight.SpriteList = Sprites("DayAndNight", 2);
     });
 
-    static GameObject LogInBonusPrefab() => Prefab("LogInBonus", root => root.AddComponent<LogInBonus>());
+    /// <summary>The login bonus: the list of days (a day template with Day, Reward, Check) and the slot with three reels.</summary>
+    static GameObject LogInBonusPrefab() => Prefab("LogInBonus", root =>
+    {
+        var bonus = root.AddComponent<LogInBonus>();
+        bonus.BonusObj = UI("BonusObj", root.transform, false);
+        bonus.BonusContent = UI("BonusContent", bonus.BonusObj.transform).transform;
+        bonus.DayObj = UI("DayObj", bonus.BonusObj.transform, false);
+        Label("Day", bonus.DayObj.transform);
+        Label("Reward", bonus.DayObj.transform);
+        Label("Check", bonus.DayObj.transform, "★");
+        Button("BonusClose", bonus.BonusObj.transform, bonus, nameof(LogInBonus.BonusClose));
+
+        var slot = bonus.slotManager = UI("Slot", root.transform, false).AddComponent<SlotManager>();
+        var reels = new[] { slot.LeftSlot = UI("LeftSlot", slot.transform), slot.CenterSlot = UI("CenterSlot", slot.transform), slot.RightSlot = UI("RightSlot", slot.transform) };
+        for (int i = 0; i < reels.Length; i++)
+        {
+            for (int id = 1; id < GameStatusData.SlotCoin.Length; id++)
+                Child<Image>(id.ToString(), reels[i].transform).sprite = Sprite("Slot_" + id);
+            Button("Stop" + i, slot.transform, slot, nameof(SlotManager.SlotStopButton), i);
+        }
+        slot.StartObj = UI("StartObj", slot.transform, false);
+        Button("SlotStart", slot.StartObj.transform, slot, nameof(SlotManager.SlotStart));
+        slot.ResultObj = UI("ResultObj", slot.transform, false);
+        slot.ResultText = Label("Result", slot.ResultObj.transform);
+        Button("SlotEnd", slot.ResultObj.transform, slot, nameof(SlotManager.SlotEnd));
+    });
 
     static GameObject EventMessagePrefab() => Prefab("EventMessage", root =>
     {
         var message = root.AddComponent<EventMessage>();
         message.InSessionObj = UI("InSessionObj", root.transform, false);
-        message.OverviewObj = UI("OverviewObj", root.transform, false);
-        Button("OverviewClose", message.OverviewObj.transform, message, nameof(EventMessage.OverviewClose));
-        Button("RewardCheckOpen", message.OverviewObj.transform, message, nameof(EventMessage.RewardCheckOpen));
-        message.RewardCheckObj = UI("RewardCheckObj", root.transform, false);
-        Button("RewardCheckClose", message.RewardCheckObj.transform, message, nameof(EventMessage.RewardCheckClose));
-        message.SelectTeamObj = UI("SelectTeamObj", root.transform, false);
-        Button("Left", message.SelectTeamObj.transform, message, nameof(EventMessage.LeftSelectButton));
-        Button("Right", message.SelectTeamObj.transform, message, nameof(EventMessage.RightSelectButton));
+        var overview = message.OverviewObj = UI("OverviewObj", root.transform, false);
+        message.OverviewPeriod = Label("OverviewPeriod", overview.transform);
+        message.OverviewMiniGame = Label("OverviewMiniGame", overview.transform);
+        message.OverviewText = Label("OverviewText", overview.transform);
+        Button("OverviewClose", overview.transform, message, nameof(EventMessage.OverviewClose));
+        Button("RewardCheckOpen", overview.transform, message, nameof(EventMessage.RewardCheckOpen));
+        var reward = message.RewardCheckObj = UI("RewardCheckObj", root.transform, false);
+        message.collect_win_coinText = Label("collect_win_coin", reward.transform);
+        message.collect_lose_coinText = Label("collect_lose_coin", reward.transform);
+        message.game_win_coinText = Label("game_win_coin", reward.transform);
+        message.game_lose_coinText = Label("game_lose_coin", reward.transform);
+        message.RewardCheck_MinigameText = Label("RewardCheck_Minigame", reward.transform);
+        Button("RewardCheckClose", reward.transform, message, nameof(EventMessage.RewardCheckClose));
+        var select = message.SelectTeamObj = UI("SelectTeamObj", root.transform, false);
+        message.LeftTeamText = Label("LeftTeam", select.transform);
+        message.RightTeamText = Label("RightTeam", select.transform);
+        message.LeftTeamButtonText = Label("Text", Button("Left", select.transform, message, nameof(EventMessage.LeftSelectButton)).transform);
+        message.RightTeamButtonText = Label("Text", Button("Right", select.transform, message, nameof(EventMessage.RightSelectButton)).transform);
     });
 
+    /// <summary>The event status: the two teams' counts, the reward and overview panels, the result panel and "Close".</summary>
     static GameObject EventStatusPrefab() => Prefab("EventStatus", root =>
     {
         var status = root.AddComponent<EventStatus>();
-        foreach (var handler in new[] { nameof(EventStatus.RewardCheckOpen), nameof(EventStatus.RewardCheckClose), nameof(EventStatus.OverviewOpen),
-            nameof(EventStatus.OverviewClose), nameof(EventStatus.EventResultOpen), nameof(EventStatus.EventResultClose), nameof(EventStatus.Close) })
-            Button(handler, root.transform, status, handler);
+        foreach (var name in new[] { "TitleText", "PeriodText", "MyTeamText", "LeftTeamText", "RightTeamText", "LeftCnt1Text", "RightCnt1Text", "LeftCnt2Text", "RightCnt2Text", "MiniGameTitleText" })
+            typeof(EventStatus).GetField(name).SetValue(status, Label(name, root.transform));
+        status.RewardButton = Button("RewardCheckOpen", root.transform, status, nameof(EventStatus.RewardCheckOpen)).gameObject;
+        status.QuestionButton = Button("OverviewOpen", root.transform, status, nameof(EventStatus.OverviewOpen)).gameObject;
+        status.CloseButton = Button("Close", root.transform, null, null);
+        status.ResultWinColor = Color.red;
+        status.ResultLoseColor = new Color(0.3f, 0.4f, 1f);
+
+        var reward = status.RewardCheckObj = UI("RewardCheckObj", root.transform, false);
+        status.collect_win_coinText = Label("collect_win_coin", reward.transform);
+        status.collect_lose_coinText = Label("collect_lose_coin", reward.transform);
+        status.game_win_coinText = Label("game_win_coin", reward.transform);
+        status.game_lose_coinText = Label("game_lose_coin", reward.transform);
+        status.RewardCheck_MinigameText = Label("RewardCheck_Minigame", reward.transform);
+        Button("RewardCheckClose", reward.transform, status, nameof(EventStatus.RewardCheckClose));
+
+        var overview = status.OverviewObj = UI("OverviewObj", root.transform, false);
+        status.OverviewPeriod = Label("OverviewPeriod", overview.transform);
+        status.OverviewMiniGame = Label("OverviewMiniGame", overview.transform);
+        status.OverviewText = Label("OverviewText", overview.transform);
+        Button("OverviewClose", overview.transform, status, nameof(EventStatus.OverviewClose));
+
+        var result = status.EventResultObj = UI("EventResultObj", root.transform, false);
+        foreach (var name in new[] { "ResultMyTeam1", "ResultMyTeam2", "ResultCnt1", "ResultCnt2", "ResultCnt2Title", "ResultCoin" })
+            typeof(EventStatus).GetField(name).SetValue(status, Label(name, result.transform));
+        Button("EventResultClose", result.transform, status, nameof(EventStatus.EventResultClose));
     });
 }

@@ -59,6 +59,7 @@ public static partial class GameMainScene
         new GameObject("CoinGetEffect").AddComponent<CoinGetEffect>();
         new GameObject("MovieRewardManager").AddComponent<MovieRewardManager>();
         new GameObject("MovieInterstitialManager").AddComponent<MovieInterstitialManager>();
+        DebugObjects();
 
         foreach (State state in Enum.GetValues(typeof(State)))
         {

@@ -108,6 +108,11 @@ namespace UnityEngine.UI
         public float value { get => sliderValue; set => sliderValue = Mathf.Clamp(value, minValue, maxValue); }
     }
 
+    public class InputField : Behaviour
+    {
+        public string text = string.Empty;
+    }
+
     public class ScrollRect : Behaviour
     {
         public float verticalNormalizedPosition = 1f;

@@ -92,15 +92,7 @@ public abstract class GameTest : IDisposable
     /// counted as done, a restart, the title tap, the login, and every home pop-up answered.</summary>
     protected void StartAtHome()
     {
-        StartGame();
-        Until(() => In(State.Title) && GameMainScene.FindButton("StateMoveButton", "MainStateMove"));
-        Tap("Title_UI", "LanguageSelect", (int)LocalizeLoad.eLanguage.English);
-        Tap("StateMoveButton", "MainStateMove");
-        Until(() => In(State.Main) && SingletonMonoBehaviour<TutorialManager>.Instance.TutorialObj.activeSelf);
-        SaveData.GetInternalData().nTutorialNo = -1;
-        SaveData.Save();
-        Restart();
-        Until(() => In(State.Title) && GameMainScene.FindButton("StateMoveButton", "MainStateMove"));
+        ReturningPlayerAtTitle();
         Tap("StateMoveButton", "MainStateMove");
         Until(() =>
         {
@@ -110,15 +102,35 @@ public abstract class GameTest : IDisposable
         });
     }
 
+    /// <summary>A returning player at the title: a first start in English up to the tutorial, the tutorial counted as done, a restart.</summary>
+    protected void ReturningPlayerAtTitle()
+    {
+        StartGame();
+        Until(() => In(State.Title) && GameMainScene.FindButton("StateMoveButton", "MainStateMove"));
+        Tap("Title_UI", "LanguageSelect", (int)LocalizeLoad.eLanguage.English);
+        Tap("StateMoveButton", "MainStateMove");
+        Until(() => In(State.Main) && SingletonMonoBehaviour<TutorialManager>.Instance.TutorialObj.activeSelf);
+        SaveData.GetInternalData().nTutorialNo = -1;
+        SaveData.Save();
+        Restart();
+        Until(() => In(State.Title) && GameMainScene.FindButton("StateMoveButton", "MainStateMove"));
+    }
+
     /// <summary>The home pop-ups a player answers on the way in (message boxes, login bonus, event, news, ads).</summary>
-    static void AnswerPopUp()
+    protected static void AnswerPopUp()
     {
         if (ConnectingManager.connectingManager.isConnecting()) return;
         foreach (var (type, method) in new[] { ("MessageManager", "OKButton"), ("MessageManager", "YESButton"),
+            ("LogInBonus", "BonusClose"), ("SlotManager", "SlotEnd"), ("SlotManager", "SlotStart"),
             ("EventMessage", "OverviewClose"), ("EventMessage", "LeftSelectButton"), ("Main_UI", "NoticeClose") })
         {
             var button = GameMainScene.FindButton(type, method);
             if (button) { button.OnClick(); return; }
+        }
+        if (GameMainScene.FindButton("SlotManager", "SlotStopButton"))
+        {
+            for (int i = 0; i < 3; i++) GameMainScene.FindButton("SlotManager", "SlotStopButton", i.ToString()).OnClick();
+            return;
         }
         var close = GameMainScene.FindButtonNamed("Close");
         if (close) close.OnClick();

@@ -39,6 +39,7 @@ public class Debug_UI : MonoBehaviour
     {
         SaveData.GetInternalData().fBatteryNowTime += 30;
         SaveData.Save();
+        ButtonSystem.ButtonEventEnd();
     }
 
     public void PowerChange(int no)
@@ -90,5 +91,6 @@ public class Debug_UI : MonoBehaviour
     public void DataReset()
     {
         SaveData.SaveDataReset();
+        ButtonSystem.ButtonEventEnd();
     }
 }
