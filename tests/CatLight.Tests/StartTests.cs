@@ -43,16 +43,36 @@ public class StartTests : GameTest
         Assert.Empty(Player.Exceptions);
     }
 
+    /// <summary>At home, no box open; the app paused as if it had been left at that time.</summary>
+    static void PausedSince(DateTime time)
+    {
+        var messages = SingletonMonoBehaviour<MessageManager>.Instance;
+        while (messages.MessageObj.activeSelf) Tap("MessageManager", "OKButton");
+        Player.ApplicationPause(true);
+        PlayerPrefs.SetString("Pause_Time_key", JsonConvert.SerializeObject(new Login_TimeGet(time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second)));
+        Player.ApplicationPause(false);
+    }
+
+    [Fact]
+    public void AResumeTakesTheTimeAwayFromTheBattery()
+    {
+        StartAtHome();
+        SaveData.GetInternalData().fBatteryNowTime = 3000;
+        var now = DateTime.Now;
+        var since = now.AddMinutes(-10).Date == now.Date ? now.AddMinutes(-10) : now.Date;  // 同じ日のうちに
+        PausedSince(since);
+        float away = (float)(now - since).TotalSeconds;
+        Until(() => SaveData.GetInternalData().fBatteryNowTime < 3000 - away + 10);
+        Assert.InRange(SaveData.GetInternalData().fBatteryNowTime, 3000 - away - 10, 3000 - away + 10);
+        Assert.Empty(Player.Exceptions);
+    }
+
     [Fact]
     public void AResumeOnAnotherDayGoesBackToTheTitle()
     {
         StartAtHome();
         var messages = SingletonMonoBehaviour<MessageManager>.Instance;
-        while (messages.MessageObj.activeSelf) Tap("MessageManager", "OKButton");
-        Player.ApplicationPause(true);
-        var yesterday = DateTime.Now.AddDays(-1);
-        PlayerPrefs.SetString("Pause_Time_key", JsonConvert.SerializeObject(new Login_TimeGet(yesterday.Year, yesterday.Month, yesterday.Day, yesterday.Hour, yesterday.Minute, yesterday.Second)));
-        Player.ApplicationPause(false);
+        PausedSince(DateTime.Now.AddDays(-1));
 
         Until(() => messages.MessageText.text.Contains("date has changed"));
         Tap("MessageManager", "OKButton");

@@ -194,7 +194,7 @@ public class StartUp : MonoBehaviour
             System.DateTime WaitTime = new System.DateTime(int.Parse(GetWaitTime[0]), int.Parse(GetWaitTime[1]), int.Parse(GetWaitTime[2]), int.Parse(GetWaitTime[3]), int.Parse(GetWaitTime[4]), int.Parse(GetWaitTime[5]));
 
             Debug.Log("Hours:" + NowTime.Subtract(WaitTime).Hours);
-            if (NowTime.Subtract(WaitTime).Hours >= GameStatusData.FeverWaitTime)
+            if (NowTime.Subtract(WaitTime).TotalHours >= GameStatusData.FeverWaitTime)
             {
                 SaveData.GetInternalData().FeverWaitTime = string.Empty;
 
