@@ -140,8 +140,8 @@ public class HomeTests : GameTest
         Frames((int)GameStatusData.FeverTime * 30 + 30);
         Assert.False(Home.GetFever() || HomeUI.FeverObj.activeSelf || HomeUI.FeverButtonObj.activeSelf);
 
-        // 次のフィーバーは FeverWaitTime 時間後
-        foreach (var (hours, shown) in new[] { (GameStatusData.FeverWaitTime - 1, false), (GameStatusData.FeverWaitTime + 1, true) })
+        // 次のフィーバーは FeverWaitTime 時間後(一日を越えても)
+        foreach (var (hours, shown) in new[] { (GameStatusData.FeverWaitTime - 1, false), (24 + 1, true) })
         {
             var at = DateTime.Now.AddHours(-hours);
             Data.FeverWaitTime = $"{at.Year} {at.Month} {at.Day} {at.Hour} {at.Minute} {at.Second}";
