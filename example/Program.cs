@@ -2,7 +2,8 @@
 // [RuntimeInitializeOnLoadMethod] methods, loads a first scene holding one SceneLoad, and runs the player
 // loop at the game's frame rate. It prints every Text whose shown string changes, and takes typed input:
 //   <ComponentType> <Method> [argument]   a tap on the button wired to that handler
-//   tap <ObjectName>                      a tap on the button of that name (buttons wired at run time)
+//   tap <ObjectName> [n]                  a tap on the (n-th, from 1) button of that name (buttons wired at run time)
+//   type <ObjectName> <text>              text typed into that input field
 //   press X Y | move X Y | release        the pointer, in screen pixels (1080 x 1920)
 //   over <ObjectName> ...                 the UI objects under the pointer (what a raycast finds)
 //   pause | resume | quit
@@ -91,7 +92,11 @@ static class Program
                     EventSystem.UnderPointer.AddRange(Player.FindAll<Transform>().Where(t => t.name == name).Select(t => t.gameObject));
                 return true;
             case "tap":
-                Tap(GameMainScene.FindButtonNamed(words.ElementAtOrDefault(1)), line);
+                int n = words.Length > 2 ? int.Parse(words[2]) : 1;
+                Tap(Player.FindAll<ButtonSystem>().Where(b => b.name == words[1] || b.name == words[1] + "(Clone)").ElementAtOrDefault(n - 1), line);
+                return true;
+            case "type":
+                foreach (var field in Player.FindAll<InputField>().Where(f => f.name == words[1])) field.text = string.Join(" ", words.Skip(2));
                 return true;
         }
         Tap(GameMainScene.FindButton(words[0], words.ElementAtOrDefault(1), words.Length > 2 ? string.Join(" ", words.Skip(2)) : null), line);
