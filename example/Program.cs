@@ -89,7 +89,7 @@ static class Program
             case "over":
                 EventSystem.UnderPointer.Clear();
                 foreach (var name in words.Skip(1))
-                    EventSystem.UnderPointer.AddRange(Player.FindAll<Transform>().Where(t => t.name == name).Select(t => t.gameObject));
+                    EventSystem.UnderPointer.AddRange(Player.FindAll<Transform>().Where(t => t.name == name).Select(t => t.gameObject).Reverse());  // the newest is drawn on top
                 return true;
             case "tap":
                 int n = words.Length > 2 ? int.Parse(words[2]) : 1;

@@ -218,5 +218,12 @@ public class MiniGameTests : GameTest
         Until(() => In(State.MiniGameSelect));
         Tap("TutorialManager", "NextButton");
         Assert.False(tutorial.GetisTutorial());
+        Assert.Equal(-1, SaveData.GetInternalData().nTutorialNo);
+
+        // 次のホームは、ふつうにサーバーのデータを読む
+        Assert.Empty(UserManager.userdata.HaveBG);
+        Tap("StateMoveButton", "MainStateMove");
+        Until(() => In(State.Main) && UserManager.userdata.HaveBG.Count > 0);
+        Assert.False(tutorial.TutorialObj.activeSelf);
     }
 }
