@@ -31,8 +31,6 @@ public class SaveDataTests : GameTest
 
 public class TransitionTests : GameTest
 {
-    class Host : MonoBehaviour { }
-
     [Fact]
     public void FadeOutDarkensTheFadeImageOverItsTime()
     {
