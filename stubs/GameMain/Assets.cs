@@ -32,16 +32,17 @@ public static partial class GameMainScene
             var row = CSVLoad.CSVData["LightModel"].GetNoData(id);
             foreach (var column in new[] { 2, 4, 5 })
                 if (Resources.Load<GameObject>("LightModel/" + row[column]) == null)
-                    Resources.Add("LightModel/" + row[column], LightModel(row[column]));
+                    Resources.Add("LightModel/" + row[column], LightModel(row[column], column == 4));
         }
         Resources.Add("OurCompanyAds", OurCompanyAds());
     }
 
-    /// <summary>A light model: MainObject with its renderers, motions and fever effect; a ButtonSystem for the select screens.</summary>
-    static GameObject LightModel(string name) => Prefab(name, root =>
+    /// <summary>A light model: MainObject with its renderers, motions and fever effect; the select and picture-book
+    /// model (column 4) is also a button, which those screens wire.</summary>
+    static GameObject LightModel(string name, bool button) => Prefab(name, root =>
     {
         var model = root.AddComponent<MainObject>();
-        root.AddComponent<ButtonSystem>();
+        if (button) root.AddComponent<ButtonSystem>();
         model.GradationImage = Child<Image>("GradationImage", root.transform); // the first child: LightSelect_UI colours it
         root.AddComponent<MotionSetting>().bPlayOnAwake = false;
         model.MainMotion = root.GetComponent<MotionSetting>();
