@@ -10,6 +10,6 @@ mkdir -p "$(dirname "$CATLIGHT_SERVER_STATE")"
 dotnet build -v q --nologo CatLight.sln >/dev/null
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll >/dev/null &
 server=$!
-trap 'kill $server 2>/dev/null' EXIT
+trap 'kill $server 2>/dev/null; wait $server 2>/dev/null' EXIT
 for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/$CATLIGHT_SERVER_PORT) 2>/dev/null && break; sleep 0.1; done
 dotnet example/bin/Debug/net10.0/Example.dll
