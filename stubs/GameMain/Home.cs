@@ -106,23 +106,31 @@ public static partial class GameMainScene
         Button("SlotEnd", slot.ResultObj.transform, slot, nameof(SlotManager.SlotEnd));
     });
 
+    static readonly string[] RewardFields = { "collect_win_coinText", "collect_lose_coinText", "game_win_coinText", "game_lose_coinText", "RewardCheck_MinigameText" };
+    static readonly string[] OverviewFields = { "OverviewPeriod", "OverviewMiniGame", "OverviewText" };
+
+    /// <summary>Labels for the owner's Text fields of those names, under parent.</summary>
+    static void Labels(MonoBehaviour owner, Transform parent, params string[] fields)
+    {
+        foreach (var field in fields) owner.GetType().GetField(field).SetValue(owner, Label(field, parent));
+    }
+
+    /// <summary>A hidden panel of an event pop-up: labels for the owner's fields and its close button.</summary>
+    static GameObject EventPanel(MonoBehaviour owner, string name, string close, string[] fields)
+    {
+        var panel = UI(name, owner.transform, false);
+        Labels(owner, panel.transform, fields);
+        Button(close, panel.transform, owner, close);
+        return panel;
+    }
+
     static GameObject EventMessagePrefab() => Prefab("EventMessage", root =>
     {
         var message = root.AddComponent<EventMessage>();
         message.InSessionObj = UI("InSessionObj", root.transform, false);
-        var overview = message.OverviewObj = UI("OverviewObj", root.transform, false);
-        message.OverviewPeriod = Label("OverviewPeriod", overview.transform);
-        message.OverviewMiniGame = Label("OverviewMiniGame", overview.transform);
-        message.OverviewText = Label("OverviewText", overview.transform);
-        Button("OverviewClose", overview.transform, message, nameof(EventMessage.OverviewClose));
-        Button("RewardCheckOpen", overview.transform, message, nameof(EventMessage.RewardCheckOpen));
-        var reward = message.RewardCheckObj = UI("RewardCheckObj", root.transform, false);
-        message.collect_win_coinText = Label("collect_win_coin", reward.transform);
-        message.collect_lose_coinText = Label("collect_lose_coin", reward.transform);
-        message.game_win_coinText = Label("game_win_coin", reward.transform);
-        message.game_lose_coinText = Label("game_lose_coin", reward.transform);
-        message.RewardCheck_MinigameText = Label("RewardCheck_Minigame", reward.transform);
-        Button("RewardCheckClose", reward.transform, message, nameof(EventMessage.RewardCheckClose));
+        message.OverviewObj = EventPanel(message, "OverviewObj", nameof(EventMessage.OverviewClose), OverviewFields);
+        Button("RewardCheckOpen", message.OverviewObj.transform, message, nameof(EventMessage.RewardCheckOpen));
+        message.RewardCheckObj = EventPanel(message, "RewardCheckObj", nameof(EventMessage.RewardCheckClose), RewardFields);
         var select = message.SelectTeamObj = UI("SelectTeamObj", root.transform, false);
         message.LeftTeamText = Label("LeftTeam", select.transform);
         message.RightTeamText = Label("RightTeam", select.transform);
@@ -134,31 +142,15 @@ public static partial class GameMainScene
     static GameObject EventStatusPrefab() => Prefab("EventStatus", root =>
     {
         var status = root.AddComponent<EventStatus>();
-        foreach (var name in new[] { "TitleText", "PeriodText", "MyTeamText", "LeftTeamText", "RightTeamText", "LeftCnt1Text", "RightCnt1Text", "LeftCnt2Text", "RightCnt2Text", "MiniGameTitleText" })
-            typeof(EventStatus).GetField(name).SetValue(status, Label(name, root.transform));
+        Labels(status, root.transform, "TitleText", "PeriodText", "MyTeamText", "LeftTeamText", "RightTeamText", "LeftCnt1Text", "RightCnt1Text", "LeftCnt2Text", "RightCnt2Text", "MiniGameTitleText");
         status.RewardButton = Button("RewardCheckOpen", root.transform, status, nameof(EventStatus.RewardCheckOpen)).gameObject;
         status.QuestionButton = Button("OverviewOpen", root.transform, status, nameof(EventStatus.OverviewOpen)).gameObject;
         status.CloseButton = Button("Close", root.transform, null, null);
         status.ResultWinColor = Color.red;
         status.ResultLoseColor = new Color(0.3f, 0.4f, 1f);
-
-        var reward = status.RewardCheckObj = UI("RewardCheckObj", root.transform, false);
-        status.collect_win_coinText = Label("collect_win_coin", reward.transform);
-        status.collect_lose_coinText = Label("collect_lose_coin", reward.transform);
-        status.game_win_coinText = Label("game_win_coin", reward.transform);
-        status.game_lose_coinText = Label("game_lose_coin", reward.transform);
-        status.RewardCheck_MinigameText = Label("RewardCheck_Minigame", reward.transform);
-        Button("RewardCheckClose", reward.transform, status, nameof(EventStatus.RewardCheckClose));
-
-        var overview = status.OverviewObj = UI("OverviewObj", root.transform, false);
-        status.OverviewPeriod = Label("OverviewPeriod", overview.transform);
-        status.OverviewMiniGame = Label("OverviewMiniGame", overview.transform);
-        status.OverviewText = Label("OverviewText", overview.transform);
-        Button("OverviewClose", overview.transform, status, nameof(EventStatus.OverviewClose));
-
-        var result = status.EventResultObj = UI("EventResultObj", root.transform, false);
-        foreach (var name in new[] { "ResultMyTeam1", "ResultMyTeam2", "ResultCnt1", "ResultCnt2", "ResultCnt2Title", "ResultCoin" })
-            typeof(EventStatus).GetField(name).SetValue(status, Label(name, result.transform));
-        Button("EventResultClose", result.transform, status, nameof(EventStatus.EventResultClose));
+        status.RewardCheckObj = EventPanel(status, "RewardCheckObj", nameof(EventStatus.RewardCheckClose), RewardFields);
+        status.OverviewObj = EventPanel(status, "OverviewObj", nameof(EventStatus.OverviewClose), OverviewFields);
+        status.EventResultObj = EventPanel(status, "EventResultObj", nameof(EventStatus.EventResultClose),
+            new[] { "ResultMyTeam1", "ResultMyTeam2", "ResultCnt1", "ResultCnt2", "ResultCnt2Title", "ResultCoin" });
     });
 }
