@@ -80,7 +80,7 @@ static class Program
         if (words.Length == 0) return true;
         switch (words[0])
         {
-            case "quit": return false;
+            case "quit": Player.ApplicationPause(true); return false;   // a phone pauses the app before it closes
             case "pause": Player.ApplicationPause(true); return true;
             case "resume": Player.ApplicationPause(false); return true;
             case "press":

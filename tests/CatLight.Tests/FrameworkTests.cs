@@ -62,22 +62,29 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void AnUnreachableServerAsksToRetryAndNoCancels()
+    public void ATitleTapWithTheServerStoppedAsksToRetryNoCancelsAndYesGoesOnOnceItIsBack()
     {
         AtTitle();
         Environment.SetEnvironmentVariable("CATLIGHT_SERVER_URL", "http://127.0.0.1:9/");
-        Game.GetComponent<UserManager>().UserGet();
-        var waiter = new GameObject("Waiter").AddComponent<Waiter>();
-        waiter.StartCoroutine(waiter.Wait());
+        Tap("StateMoveButton", "MainStateMove");
         Until(() => GameMainScene.FindButton("MessageManager", "YESButton"));
         Assert.True(ConnectingManager.connectingManager.isConnecting());
+        var waiter = new GameObject("Waiter").AddComponent<Waiter>();
+        waiter.StartCoroutine(waiter.Wait());
 
         Tap("MessageManager", "YESButton");
         Until(() => GameMainScene.FindButton("MessageManager", "NOButton"));
         Tap("MessageManager", "NOButton");
         Until(() => waiter.Cancelled != null);
         Assert.True(waiter.Cancelled);
-        Until(() => In(State.Title) && !ConnectingManager.ConnectingCancel);
+        Until(() => In(State.Title) && !ConnectingManager.ConnectingCancel && GameMainScene.FindButton("StateMoveButton", "MainStateMove"));
+
+        Tap("StateMoveButton", "MainStateMove");
+        Until(() => GameMainScene.FindButton("MessageManager", "YESButton"));
+        Environment.SetEnvironmentVariable("CATLIGHT_SERVER_URL", Server.Url);   // the server is back
+        Tap("MessageManager", "YESButton");
+        Until(() => In(State.Main) && SingletonMonoBehaviour<TutorialManager>.Instance.TutorialObj.activeSelf);
+        Assert.Empty(Player.Exceptions);
     }
 
     [Fact]

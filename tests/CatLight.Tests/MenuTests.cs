@@ -205,6 +205,7 @@ public class MenuTests : GameTest
         Tap("StateMoveButton", "OtherStateMove");   // not a step of the tutorial: no answer
         Assert.True(In(State.Menu));
         Open("BGSelectStateMove", State.BGSelect);
+        TapNamed("BG0");   // no backgrounds yet: an empty slot is not a button, and the next one answers
         TapNamed("Back");
         Until(() => In(State.Menu) && ButtonSystem.nTutorialId == 3);
         Open("MainStateMove", State.Main);

@@ -142,6 +142,7 @@ public class BGSelect_UI : MonoBehaviour
         {
             BG_Image[i].sprite = null;
             BG_Image[i].color = new Color(1, 1, 1, 0);
+            BG_Image_Button[i].enabled = UserManager.userdata.GetHaveBGCnt > StartIndex + i;
 
             if (UserManager.userdata.GetHaveBGCnt > StartIndex + i)
             {

@@ -76,10 +76,10 @@ public class ConnectingManager : SingletonMonoBehaviour<ConnectingManager>, IYES
         StartCoroutine(BackToTitle());
     }
 
-    // 通信を待っていた処理がキャンセルを見てから、タイトルに戻る
+    // 通信を待っていた処理(ステートチェンジも)がキャンセルを見てから、タイトルに戻る
     private IEnumerator BackToTitle()
     {
-        yield return new WaitWhile(() => isConnecting());
+        yield return new WaitWhile(() => isConnecting() || SingletonMonoBehaviour<GameStateManager>.Instance.GetisStateChange());
         yield return null;
         SingletonMonoBehaviour<GameStateManager>.Instance.StateChange(GameStateManager.eGameState.Title, -1, true);
     }

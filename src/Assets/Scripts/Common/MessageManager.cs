@@ -107,6 +107,8 @@ public class MessageManager : SingletonMonoBehaviour<MessageManager>
         OKButtonObj.SetActive(NowTask.Type == eMessageType.OK);
         YESNOButtonObj.SetActive(NowTask.Type != eMessageType.OK);
         MessageObj.SetActive(true);
+        // 箱が出たら、そこに至ったボタンのイベントは終わり(箱に答えられるように)
+        ButtonSystem.ButtonEventEnd();
     }
 
     /// <summary>
