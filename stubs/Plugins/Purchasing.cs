@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), a billing service that is not available here.
 // It answers unpaid: every purchase fails with PaymentDeclined, unless a test's own call to
 // UnityPurchasing.PayForTests(true) lets it pay; only then ProcessPurchase runs with a receipt.
+// It sells the three battery packs of stubs/GameServer/catalog.json at its own prices; no other product is available.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -104,8 +105,11 @@ namespace UnityEngine.Purchasing
     {
         static bool pays;
 
-        /// <summary>The store's own price of each product (what the store console would say).</summary>
-        public static readonly Dictionary<string, string> Prices = new Dictionary<string, string>();
+        /// <summary>The store's own price of each product that it sells (what the store console lists); no other product is available.</summary>
+        static readonly Dictionary<string, string> Prices = new Dictionary<string, string>
+        {
+            { "catlight.autobattery5", "¥120" }, { "catlight.autobattery20", "¥360" }, { "catlight.autobattery50", "¥720" },
+        };
 
         /// <summary>Tests only: lets the next purchases be paid, so that ProcessPurchase runs with a receipt.</summary>
         public static void PayForTests(bool pay) => pays = pay;
@@ -118,8 +122,8 @@ namespace UnityEngine.Purchasing
                 store.products.all.Add(new Product
                 {
                     definition = d,
-                    availableToPurchase = true,
-                    metadata = new ProductMetadata { localizedPriceString = Prices.TryGetValue(d.id, out var price) ? price : "¥120" },
+                    availableToPurchase = Prices.TryGetValue(d.storeSpecificId, out var price),
+                    metadata = new ProductMetadata { localizedPriceString = price },
                 });
             listener.OnInitialized(store, store);
         }

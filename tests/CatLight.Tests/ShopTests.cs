@@ -117,6 +117,7 @@ public class ShopTests : GameTest
         Until(() => In(State.Shop) && Shop.PurchaseShopObj.activeSelf);
         Assert.False(Shop.ShopObj.activeSelf);
         Assert.Equal("5 uses ¥120", Shown("PurchaseNum0") + " " + Shown("PurchaseMoney0"));
+        Assert.Equal(("¥360", "¥720"), (Shown("PurchaseMoney1"), Shown("PurchaseMoney2")));
 
         Tap("Shop_UI", "BuyViewOpen", 1);
         Assert.Equal("自動回復バッテリー".localize() + " 20 uses", Shown("PurchaseName"));
