@@ -97,12 +97,12 @@ public class EventStatus : MonoBehaviour
         RightCnt2Text.text = RightCnt2.ToString("N0");
 
         ulong Cnt1All = LeftCnt1 + RightCnt1;
-        float Percent1 = System.Convert.ToSingle(LeftCnt1) / System.Convert.ToSingle(Cnt1All);
+        float Percent1 = Cnt1All == 0 ? 0.5f : System.Convert.ToSingle(LeftCnt1) / System.Convert.ToSingle(Cnt1All);
 
         Cnt1Gauge.fillAmount = Percent1;
 
         ulong Cnt2All = LeftCnt2 + RightCnt2;
-        float Percent2 = System.Convert.ToSingle(LeftCnt2) / System.Convert.ToSingle(Cnt2All);
+        float Percent2 = Cnt2All == 0 ? 0.5f : System.Convert.ToSingle(LeftCnt2) / System.Convert.ToSingle(Cnt2All);
 
         Cnt2Gauge.fillAmount = Percent2;
 
@@ -171,55 +171,18 @@ public class EventStatus : MonoBehaviour
 
 
 
-        if (data.scores[0].game_score > data.scores[1].game_score)
-        {
-            if (data.team_id == data.join_teams[0])
-            {
-                ResultCnt1.LocalizeTextSet("勝利！");
-                ResultCnt1.color = ResultWinColor;
-                coin += data.reward_game_win_coin;
-            }
-            else
-            {
-                ResultCnt1.LocalizeTextSet("敗北…");
-                ResultCnt1.color = ResultLoseColor;
-                coin += data.reward_game_lose_coin;
-            }
-        }
-        else if (data.scores[0].game_score < data.scores[1].game_score)
-        {
-            if (data.team_id == data.join_teams[0])
-            {
-                ResultCnt1.LocalizeTextSet("敗北…");
-                ResultCnt1.color = ResultLoseColor;
-                coin += data.reward_game_lose_coin;
-            }
-            else
-            {
-                ResultCnt1.LocalizeTextSet("勝利！");
-                ResultCnt1.color = ResultWinColor;
-                coin += data.reward_game_win_coin;
-            }
-        }
-        else
-        {
-            ResultCnt1.LocalizeTextSet("引き分け");
-            ResultCnt1.color = Color.black;
-            coin += (data.reward_game_win_coin + data.reward_game_lose_coin) / 2;
-        }
-
         if (data.scores[0].creature_count > data.scores[1].creature_count)
         {
             if (data.team_id == data.join_teams[0])
             {
-                ResultCnt2.LocalizeTextSet("勝利！");
-                ResultCnt2.color = ResultWinColor;
+                ResultCnt1.LocalizeTextSet("勝利！");
+                ResultCnt1.color = ResultWinColor;
                 coin += data.reward_collect_win_coin;
             }
             else
             {
-                ResultCnt2.LocalizeTextSet("敗北…");
-                ResultCnt2.color = ResultLoseColor;
+                ResultCnt1.LocalizeTextSet("敗北…");
+                ResultCnt1.color = ResultLoseColor;
                 coin += data.reward_collect_lose_coin;
             }
         }
@@ -227,22 +190,59 @@ public class EventStatus : MonoBehaviour
         {
             if (data.team_id == data.join_teams[0])
             {
+                ResultCnt1.LocalizeTextSet("敗北…");
+                ResultCnt1.color = ResultLoseColor;
+                coin += data.reward_collect_lose_coin;
+            }
+            else
+            {
+                ResultCnt1.LocalizeTextSet("勝利！");
+                ResultCnt1.color = ResultWinColor;
+                coin += data.reward_collect_win_coin;
+            }
+        }
+        else
+        {
+            ResultCnt1.LocalizeTextSet("引き分け");
+            ResultCnt1.color = Color.black;
+            coin += (data.reward_collect_win_coin + data.reward_collect_lose_coin) / 2;
+        }
+
+        if (data.scores[0].game_score > data.scores[1].game_score)
+        {
+            if (data.team_id == data.join_teams[0])
+            {
+                ResultCnt2.LocalizeTextSet("勝利！");
+                ResultCnt2.color = ResultWinColor;
+                coin += data.reward_game_win_coin;
+            }
+            else
+            {
                 ResultCnt2.LocalizeTextSet("敗北…");
                 ResultCnt2.color = ResultLoseColor;
-                coin += data.reward_collect_lose_coin;
+                coin += data.reward_game_lose_coin;
+            }
+        }
+        else if (data.scores[0].game_score < data.scores[1].game_score)
+        {
+            if (data.team_id == data.join_teams[0])
+            {
+                ResultCnt2.LocalizeTextSet("敗北…");
+                ResultCnt2.color = ResultLoseColor;
+                coin += data.reward_game_lose_coin;
             }
             else
             {
                 ResultCnt2.LocalizeTextSet("勝利！");
                 ResultCnt2.color = ResultWinColor;
-                coin += data.reward_collect_win_coin;
+                coin += data.reward_game_win_coin;
             }
         }
         else
         {
             ResultCnt2.LocalizeTextSet("引き分け");
             ResultCnt2.color = Color.white;
-            coin += (data.reward_collect_win_coin + data.reward_collect_lose_coin) / 2;
+            coin += (data.reward_game_win_coin + data.reward_game_lose_coin) / 2;
         }
  
 

@@ -13,8 +13,8 @@ public static class TextExtension
 {
     // 多言語の表（初めて使うときに読み込む）
     static Dictionary<string, string[]> LocalizeTable;
-    // 言語ごとのフォント（言語名_番号）
-    static readonly Dictionary<string, Font> FontList = new Dictionary<string, Font>();
+    // 言語ごとのフォント（Resources/Font/言語名_番号）
+    static Dictionary<string, Font> FontList = new Dictionary<string, Font>();
 
     /// <summary>
     /// キーを今の言語の文にする
@@ -70,7 +70,7 @@ public static class TextExtension
         Font font;
         if (!FontList.TryGetValue(name, out font))
         {
-            font = new Font { name = name };
+            font = Resources.Load<Font>("Font/" + name);
             FontList.Add(name, font);
         }
         t.font = font;

@@ -1,5 +1,6 @@
 // Stand-in for the game's assets, which are not available here: asset bundles of blank sprites, silent sounds
-// and creature prefabs; Resources "LightModel/..." prefabs for every LightModel row and "OurCompanyAds".
+// and creature prefabs; Resources "LightModel/..." prefabs for every LightModel row, "OurCompanyAds" and a blank
+// "Font/<language>_0" for every language.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -35,6 +36,8 @@ public static partial class GameMainScene
                     Resources.Add("LightModel/" + row[column], LightModel(row[column], column == 4));
         }
         Resources.Add("OurCompanyAds", OurCompanyAds());
+        foreach (var language in System.Enum.GetNames(typeof(LocalizeLoad.eLanguage)))
+            Resources.Add("Font/" + language + "_0", new Font { name = language + "_0" });
     }
 
     /// <summary>A light model: MainObject with its renderers, motions and fever effect; the select and picture-book

@@ -407,7 +407,7 @@ namespace UnityEngine
     }
 
     /// <summary>WWW over real HTTP, polled through isDone.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly Task<byte[]> download;
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
@@ -435,6 +435,7 @@ namespace UnityEngine
         }
 
         public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(bytes);
+        public void Dispose() { }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

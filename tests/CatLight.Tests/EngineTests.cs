@@ -32,7 +32,7 @@ public class SaveDataTests : GameTest
 public class TransitionTests : GameTest
 {
     [Fact]
-    public void FadeOutDarkensTheFadeImageOverItsTime()
+    public void TransitionOutCoversTheScreenOverItsTimeWhateverTheInType()
     {
         TransitionManager manager = null;
         Player.RegisterScene("Fade", () =>
@@ -50,5 +50,16 @@ public class TransitionTests : GameTest
         Assert.InRange(image.color.a, 0.4f, 0.6f);
         Frames(20);
         Assert.Equal(1f, image.color.a);
+
+        // 入りと出で種類が違っても、出の後は画面を覆う
+        foreach (var (inType, outType) in new[] { (TransitionManager.eTransitionType.Fade, TransitionManager.eTransitionType.Horizontal_Left), (TransitionManager.eTransitionType.Vertical_Top, TransitionManager.eTransitionType.Fade) })
+        {
+            (manager.TransitionInType, manager.TransitionOutType) = (inType, outType);
+            manager.StartCoroutine(manager.TransitionIn(0.5f));
+            Frames(20);
+            manager.StartCoroutine(manager.TransitionOut(0.5f));
+            Frames(20);
+            Assert.Equal((1f, 1f), (image.color.a, image.fillAmount));
+        }
     }
 }

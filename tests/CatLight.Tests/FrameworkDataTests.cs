@@ -58,16 +58,17 @@ public class FrameworkDataTests : GameTest
     public void LocalizeTextSetFormatsTheValuesAndSetsTheLanguageFont()
     {
         var text = new GameObject("Text", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        var fonts = new[] { "Japanese_0", "English_0" }.Select(name => new Font { name = name }).ToList(); // 言語ごとのフォントのアセット
+        fonts.ForEach(font => Resources.Add("Font/" + font.name, font));
 
         text.LocalizeTextSet("回分", 0, new List<float> { 5 });
         Assert.Equal("5回分", text.text);
-        var japaneseFont = text.font;
-        Assert.NotNull(japaneseFont);
+        Assert.Same(fonts[0], text.font);
 
         LocalizeLoad.NowLanguage = LocalizeLoad.eLanguage.English;
         text.LocalizeTextSet("バッテリーの保ち説明", 0, new List<float> { 30 });
         Assert.Equal("The battery lasts 30 minutes longer.", text.text);
-        Assert.NotSame(japaneseFont, text.font);
+        Assert.Same(fonts[1], text.font);
     }
 
     [Fact]
@@ -111,5 +112,21 @@ public class FrameworkDataTests : GameTest
         Frames(20);
         Assert.Equal(new Vector3(3, 0, 0), motion.transform.localPosition);
         Assert.True(motion.bPlayed_Pos);
+
+        // UVアニメ: コマの範囲(4～7)の中だけを、始めのコマ(5)から回る
+        foreach (var (type, order) in new[] { (MotionData.eUVAnimationType.Slide, new[] { 5, 6, 7, 4 }), (MotionData.eUVAnimationType.ReturnSlide, new[] { 5, 4, 7, 6 }) })
+        {
+            var anim = new GameObject("Anim", typeof(RectTransform), typeof(RawImage)).AddComponent<MotionSetting>();
+            anim.bPlayOnAwake = false;
+            var uv = new MotionData { type = MotionData.eType.UVAnimation, UVAnimationType = type, UVCut = new Vector2(4, 2), UVAnimationSize = MotionData.eUVAnimationSize.Custom, AnimationSize_Min = 4, AnimationSize_Max = 7, StartUVNo = 5 };
+            uv.Time[(int)MotionData.eTime.Time] = 1f;
+            anim.UVAnimationDataList.Add(uv);
+            Frames(1);
+            anim.StartMove();
+            var shown = new List<int>();
+            for (int i = 0; i < 30; i++) { Frames(1); if (shown.LastOrDefault(-1) != uv.NowUVNo) shown.Add(uv.NowUVNo); }
+            Assert.Equal(order, shown.Take(4));
+            Assert.All(shown, no => Assert.InRange(no, 4, 7));
+        }
     }
 }

@@ -84,6 +84,18 @@ public class FrameworkTests : GameTest
         Environment.SetEnvironmentVariable("CATLIGHT_SERVER_URL", Server.Url);   // the server is back
         Tap("MessageManager", "YESButton");
         Until(() => In(State.Main) && SingletonMonoBehaviour<TutorialManager>.Instance.TutorialObj.activeSelf);
+
+        // 2つの通信が同時に失敗した: 箱ごとに、その通信が再接続する
+        Environment.SetEnvironmentVariable("CATLIGHT_SERVER_URL", "http://127.0.0.1:9/");
+        var answers = new string[2];
+        for (int i = 0; i < 2; i++) { int n = i; Game.StartCoroutine(Common.SendData(new User_Get(), s => answers[n] = s)); }
+        Until(() => GameMainScene.FindButton("MessageManager", "YESButton"));
+        Thread.Sleep(100);
+        Frames(1); // 2つ目も失敗して、箱の順番を待つ
+        Environment.SetEnvironmentVariable("CATLIGHT_SERVER_URL", Server.Url);
+        Tap("MessageManager", "YESButton");
+        Tap("MessageManager", "YESButton");
+        Until(() => answers.All(a => a != null) && !ConnectingManager.connectingManager.isConnecting());
         Assert.Empty(Player.Exceptions);
     }
 

@@ -54,6 +54,8 @@ public class HomeTests : GameTest
     {
         AtHome();
         Assert.Equal(DateTime.Now.Hour / 6 % 2 == 1, Home.GetBrightness()); // 昼夜はサーバーの時刻
+        // 留守の間の生き物は、その時刻の昼夜で来る(暗くなっていく6時間: 始めは昼、終わりは夜)
+        Assert.Equal((true, false), (Home.GetNowFlowOfTime(0, (int)Plant_Move.eMoveStat.Left), Home.GetNowFlowOfTime(Main.FLOW_OF_TIME, (int)Plant_Move.eMoveStat.Left)));
         Until(() => GameMainScene.FindButton("GetSwarm", "GetButton"), 600);
         var creature = GameMainScene.FindButton("GetSwarm", "GetButton").GetComponent<GetSwarm>(); // タップされる生き物
         var row = CSVLoad.CSVData["Creature"].GetNoData(creature.No);
@@ -95,6 +97,12 @@ public class HomeTests : GameTest
         Assert.False(swarm.CreateSelect(0, false, 5));
         Assert.Equal(coin + GameStatusData.RareCoin[0] + GameStatusData.RareCoin[2], Data.nAddCoin);
         Assert.Equal(4, swarm.SwarmLandPosList.Count(p => p.isUsed));
+
+        // 画面の上限(8匹)の時、空いた場所が先にあっても、コモンとの入れ替えで引ける(9つ目の場所: 飛ぶ)
+        Assert.True(swarm.CreateSelect(0, false, 2, 2) && swarm.CreateSelect(0, false, 2, 3) && swarm.CreateSelect(0, false, 3, 6) && swarm.CreateSelect(0, false, 3, 7));
+        swarm.SwarmLandPosList.Insert(0, new SwarmManager.SwarmPosData { pos = swarm.SwarmLandPosList[4].pos, PosType = SwarmManager.eSwarmType.Fly });
+        Assert.True(swarm.CreateSelect(0, false, 4)); // ホタル
+        Assert.Contains(swarm.SwarmLandPosList, p => p.isUsed && p.instance.No == 4 && p.PosType == SwarmManager.eSwarmType.Fly);
     }
 
     [Fact]
@@ -238,7 +246,7 @@ public class HomeTests : GameTest
         Assert.Equal("Team Morning", Shown("MyTeamText"));
         GameMainScene.FindButtonNamed("Close").OnClick();
         Player.Step();
-        Assert.Equal(("Win!", "Lose...", "400 Free coins!"), (Shown("ResultCnt1"), Shown("ResultCnt2"), Shown("ResultCoin")));
+        Assert.Equal(("Lose...", "Win!", "400 Free coins!"), (Shown("ResultCnt1"), Shown("ResultCnt2"), Shown("ResultCoin"))); // 生き物の数、ミニゲームのスコア
         Tap("EventStatus", "EventResultClose");
         Answering(HomeActive);
         Assert.Equal(coin + 400, ServerCoin());

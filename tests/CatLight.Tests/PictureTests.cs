@@ -95,6 +95,13 @@ public class PictureTests : GameTest
         Assert.Equal("3/4", Shown("Page1"));
         Assert.DoesNotContain(Player.FindAll<MainObject>(), m => m.MyLightNo > 1);
         Assert.False(book.RightArrow.activeSelf);
+
+        // 戻ったページの新しいライトも、入れ替えられる
+        Tap("LightPicture_UI", "LeftArrowButton");
+        Frames(2);
+        owned = book.Light_Pos[0].GetComponentInChildren<MainObject>();
+        Tap("LightPicture_UI", "SecondLightButtons", 0);
+        Assert.Same(book.SecondLight_Pos[0].transform, owned.transform.parent);
         Assert.Empty(Player.Exceptions);
     }
 
@@ -108,6 +115,7 @@ public class PictureTests : GameTest
         Until(() => In(State.Main) && GameMainScene.FindButton("TutorialManager", "NextButton"));
         Tap("TutorialManager", "NextButton");
         Tap("ScreenShot", "CaptchaScreen");
+        Assert.Null(RenderTexture.active); // 写したら描画先は戻る
         Until(() => In(State.Photo));
         var photo = Screen<Photo_UI>();
         Assert.Same(ScreenShot.screenShot, photo.FrameSelectList[0].transform.Find("SS").GetComponent<RawImage>().texture);
@@ -123,6 +131,7 @@ public class PictureTests : GameTest
         Frames(40); // フェードイン
         string file = Application.persistentDataPath + "/ScreenShot/ScreenShot.png";
         Assert.Equal(0x89, File.ReadAllBytes(file)[0]);
+        Assert.Null(RenderTexture.active);
         Assert.True(photo.FrameList[1].activeSelf);
 
         Swipe(500, 500, 1); // シャッター

@@ -73,7 +73,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void BuyingAColourWithEnoughCoinsPaysAndMarksItSoldOut()
+    public void BuyingAColourOrABackgroundWithEnoughCoinsPaysAndMarksItSoldOut()
     {
         AtShop();
         UserManager.CoinUp(1000, true);
@@ -90,6 +90,19 @@ public class ShopTests : GameTest
         Assert.True(UserManager.userdata.GetHaveLightColor(1, 1));
         Until(() => Shows(1, "ColorShop") && Marked(1, "SoldOut0"));
         Assert.False(Shop.BuyView.activeSelf);
+
+        // 背景のタブから有料ショップへ行って戻り、背景を買う: 背景の一覧が更新される
+        Tap("MessageManager", "OKButton");
+        Tap("Shop_UI", "BGTabButton");
+        Tap("Shop_UI", "ShopSelectChange");
+        Until(() => In(State.Shop) && Shop.PurchaseShopObj.activeSelf);
+        Tap("Shop_UI", "ShopSelectChange");
+        Until(() => Shows(1, "BGShop(Clone)"));
+        Placed(1).Find("BGShop_Buy0").GetComponent<ButtonSystem>().OnClick();
+        Tap("Shop_UI", "PayButton");
+        Until(() => Message == "購入しました。".localize() && In(State.Shop));
+        Assert.True(UserManager.userdata.GetHaveBG(2));
+        Until(() => Shows(1, "BGShop(Clone)") && Marked(1, "SoldOut0"));
         Assert.Empty(Player.Exceptions);
     }
 

@@ -10,7 +10,11 @@ public class StartTests : GameTest
     [Fact]
     public void AFirstStartShowsTheLogoOnceAndAsksTheLanguage()
     {
+        Screen.SetResolution(1536, 2048, true); // 4:3 のタブレット: 基準(9:16)より横長なので高さに合わせる
         StartGame();
+        int match = GameInitial.CanvasScalerMatch;
+        Screen.SetResolution(1080, 1920, true);
+        Assert.Equal(1, match);
         Until(() => Game && Game.GetNowState() == State.Title && Title.GarrirelLogoObj.activeSelf);
         Until(() => In(State.Title) && Title.TitleObj.activeSelf);
         Assert.False(Title.GarrirelLogoObj.activeSelf);

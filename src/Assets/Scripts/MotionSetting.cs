@@ -917,6 +917,14 @@ public class MotionSetting : MonoBehaviour
         isPlay_Text = false;
         isPlay_UVAnimation = false;
     }
+    // 破棄する時、生成したマテリアルも破棄
+    void OnDestroy()
+    {
+        if (addMaterial)
+        {
+            Destroy(addMaterial);
+        }
+    }
 
     /// <summary>
     /// コルーチンを初期化して実行する
@@ -2208,7 +2216,7 @@ public class MotionSetting : MonoBehaviour
         isPlay_UVScroll = true;
         yield return new WaitForSeconds(InvokeTime);
         rawimage.texture.wrapMode = TextureWrapMode.Repeat;
-        float offsetTime = offSetTime;
+        float offsetTime = offSetTime / PointRateGet(UVScrollDataList[0], MotionData.ePoint.Start, eVector.t);
         do
         {
             for (int m = 0; m < UVScrollDataList.Count; m++)
@@ -2424,7 +2432,7 @@ public class MotionSetting : MonoBehaviour
                         do
                         {
                             int no = (int)(time * UVMax) + UVAnimationDataList[m].AnimationSize_Min + (UVAnimationDataList[m].StartUVNo- UVAnimationDataList[m].AnimationSize_Min);
-                            if (no > UVMax)
+                            if (no >= UVAnimationDataList[m].AnimationSize_Min + UVMax)
                             {
                                 no -= UVMax;
                             }
@@ -2439,9 +2447,9 @@ public class MotionSetting : MonoBehaviour
                         do
                         {
                             int no = (int)((1f - time) * UVMax) + UVAnimationDataList[m].AnimationSize_Min + (UVAnimationDataList[m].StartUVNo- UVAnimationDataList[m].AnimationSize_Min);
-                            if (no < UVAnimationDataList[m].AnimationSize_Min)
+                            if (no >= UVAnimationDataList[m].AnimationSize_Min + UVMax)
                             {
-                                no += UVMax;
+                                no -= UVMax;
                             }
                             rawimage.uvRect = new Rect(OffsetGet(UVAnimationDataList[m].UVCut, no), ScaleGet(UVAnimationDataList[m].UVCut, no));
                             UVAnimationDataList[m].NowUVNo = no;

@@ -868,6 +868,7 @@ public class UserManager : MonoBehaviour
                         ButtonSystem.ButtonEventEnd();
                     });
                 }
+                www.Dispose();
                 bAnotherGamesView = false;
                 yield return new WaitWhile(() => adsObj != null);
             }

@@ -402,10 +402,9 @@ public class SwarmManager : MonoBehaviour
             if ((int)SwarmLandPosList[i].PosType == int.Parse(LevelList[3]))
             {
                 //コモレアを出して、かつ、このPosが既にコモレアを出している場合は飛ばす
-                if (bCommonEx == true && SwarmLandPosList[i].instance.Rare == 0 || SwarmLandPosList[i].isUsed == false)
+                if (SwarmLandPosList[i].isUsed == false || bCommonEx == true && SwarmLandPosList[i].instance.Rare == 0)
                 {
                     MinWhereList.Add(i);
-                    break;
                 }
             }
         }

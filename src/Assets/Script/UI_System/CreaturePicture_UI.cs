@@ -83,7 +83,7 @@ public class CreaturePicture_UI : MonoBehaviour
         RightArrow.SetActive( true );
 
         if( NowPageNo == 0 ) LeftArrow.SetActive( false );
-        else if( GameStatusData.ReleaseCreature.Count <= (NowPageNo+8) ) RightArrow.SetActive( false );
+        if( GameStatusData.ReleaseCreature.Count <= (NowPageNo+8) ) RightArrow.SetActive( false );
     }
     //生き物を画面に表示
     public void CreatureSelectButton( int no )

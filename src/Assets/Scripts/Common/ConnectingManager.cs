@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -20,7 +21,8 @@ public class ConnectingManager : SingletonMonoBehaviour<ConnectingManager>, IYES
     public GameObject LoadViewObj;
 
     private int nConnectingCnt = 0;
-    private UnityAction<bool> retryAnswer;
+    // 再接続を聞いている通信の答え先(箱の順)
+    private Queue<UnityAction<bool>> retryAnswer = new Queue<UnityAction<bool>>();
 
     void Awake()
     {
@@ -58,21 +60,21 @@ public class ConnectingManager : SingletonMonoBehaviour<ConnectingManager>, IYES
     /// </summary>
     public void RetryAsk(UnityAction<bool> answer)
     {
-        retryAnswer = answer;
+        retryAnswer.Enqueue(answer);
         SingletonMonoBehaviour<MessageManager>.Instance.MessageView(new MessageManager.MessageTask("通信エラー".localize(), "通信に失敗しました。".localize() + "\n" + "再接続しますか？".localize(), MessageManager.eMessageType.YESNO, gameObject));
     }
 
     public void OnYES(int id)
     {
         SingletonMonoBehaviour<MessageManager>.Instance.MessageClose();
-        retryAnswer(true);
+        retryAnswer.Dequeue()(true);
     }
 
     public void OnNO(int id)
     {
         SingletonMonoBehaviour<MessageManager>.Instance.MessageClose();
         ConnectingCancel = true;
-        retryAnswer(false);
+        retryAnswer.Dequeue()(false);
         StartCoroutine(BackToTitle());
     }
 

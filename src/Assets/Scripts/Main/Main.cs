@@ -165,7 +165,7 @@ public class Main : MonoBehaviour
             }
             else
             {
-                var baseval = 0.7f + (0.7f - fFlowOfTime * 0.7f * 1000 / FLOW_OF_TIME / 1000f);
+                var baseval = 0.7f + (0.7f - time * 0.7f * 1000 / FLOW_OF_TIME / 1000f);
                 if (baseval > 1.05f)
                 {
                     return true;
@@ -185,7 +185,7 @@ public class Main : MonoBehaviour
             }
             else
             {
-                var baseval = 0.7f + (0.7f - fFlowOfTime * 0.7f * 1000 / FLOW_OF_TIME / 1000f);
+                var baseval = 0.7f + (0.7f - time * 0.7f * 1000 / FLOW_OF_TIME / 1000f);
                 if (baseval > 1.05f)
                 {
                     return true;

@@ -195,6 +195,7 @@ public class TransitionManager : MonoBehaviour
 
                 Color start = new Color(TransitionColor.r, TransitionColor.g, TransitionColor.b, 0);
                 TransitionTarget.color = start;
+                TransitionTarget.fillAmount = 1.0f;
                 Color end = TransitionColor;
                 while (time <= 1.0f)
                 {
@@ -222,6 +223,7 @@ public class TransitionManager : MonoBehaviour
             case eTransitionType.Radial360_Left:
             case eTransitionType.Radial360_Right:
                 ImageTypeCustom(TransitionOutType);
+                TransitionTarget.color = TransitionColor;
                 TransitionTarget.fillAmount = 0.0f;
                 while (time <= 1.0f)
                 {

@@ -14,7 +14,7 @@ public class GameInitial : MonoBehaviour {
 		/** 基準解像度と実際の解像度比較
 		 */
 
-		float fTempAspect = aspect.y / aspect.x;
+		float fTempAspect = aspect.x / aspect.y;
 		float fScreenAspect = (float) Screen.height / (float) Screen.width;
 
 		if (fTempAspect > fScreenAspect) {

@@ -33,6 +33,8 @@ public class ScreenShot : MonoBehaviour
         RenderTexture.active = temp;
         screenShot.ReadPixels(new Rect(0, 0, screenShot.width, screenShot.height), 0, 0);
         screenShot.Apply();
+        RenderTexture.active = null;
+        Destroy(temp);
 
         ArCam.enabled = false;
 
@@ -79,6 +81,8 @@ public class ScreenShot : MonoBehaviour
         RenderTexture.active = rt;
         screenShot_FrameIn.ReadPixels(new Rect(0, 0, screenShot_FrameIn.width, screenShot_FrameIn.height), 0, 0);
         screenShot_FrameIn.Apply();
+        RenderTexture.active = null;
+        Destroy(rt);
 
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {

@@ -631,7 +631,7 @@ public class Shop_UI : MonoBehaviour
         }
         else if (NowShopView == 2)
         {
-            NowShopView = 0;
+            NowShopView = BGTabParent.activeSelf ? 1 : 0;
             ShopSelectImage.sprite = ShopSelectSprite[0];
             ShopSelectText.LocalizeTextSet("オートアイテム");
             ShopObj.SetActive(true);

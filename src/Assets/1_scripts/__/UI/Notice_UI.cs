@@ -45,7 +45,7 @@ public class Notice_UI : MonoBehaviour
 
             default:
                 Index[0] = UnityEngine.Random.Range(0, data.Count);
-                Index[1] = UnityEngine.Random.Range(0, data.Count);
+                Index[1] = (Index[0] + UnityEngine.Random.Range(1, data.Count)) % data.Count;
                 break;
         }
 
@@ -70,10 +70,12 @@ public class Notice_UI : MonoBehaviour
                 if (!string.IsNullOrEmpty(www.error))
                 {
                     AppliIconImage[i].color = new Color(1, 1, 1, 0);
+                    www.Dispose();
                     continue;
                 }
 
                 AppliIconImage[i].texture = www.texture;
+                www.Dispose();
                 AppliIconImage[i].color = new Color(1, 1, 1, 1);
 
                 string URL = string.Empty;

@@ -93,6 +93,11 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
             yield return null;
         }
 
+        while (_Dic.Count == 0)
+        {
+            yield return null;
+        }
+
         if (delay > 0f)
             yield return new WaitForSeconds(delay);
 

@@ -28,7 +28,7 @@ public class LightPicture_UI : MonoBehaviour
 
     private MainObject[] LightObj = new MainObject[2];
     private MainObject[] SecondLightObj = new MainObject[2];
-    private bool isMain = true;
+    private bool[] isMain = { true, true };
 
     public class LightData
     {
@@ -126,7 +126,7 @@ public class LightPicture_UI : MonoBehaviour
             return;
         }
 
-        if (isMain)
+        if (isMain[index])
         {
             LightObj[index].transform.SetParent(SecondLight_Pos[index].transform, false);
             LightObj[index].transform.localPosition = Vector3.zero;
@@ -141,7 +141,7 @@ public class LightPicture_UI : MonoBehaviour
             SecondLightObj[index].transform.localPosition = Vector3.zero;
         }
 
-        isMain = !isMain;
+        isMain[index] = !isMain[index];
 
         ButtonSystem.ButtonEventEnd();
     }
@@ -236,6 +236,7 @@ public class LightPicture_UI : MonoBehaviour
                 //本体を取得
                 GameObject Obj = Instantiate(Resources.Load<GameObject>("LightModel/" + param[4]), Light_Pos[i].transform);
                 LightObj[i] = Obj.GetComponent<MainObject>();
+                isMain[i] = true;
                 LightObj[i].MyLightNo = LightIndex;
                 LightObj[i].Init(0);
                 LightObj[i].FaceChange(0);
