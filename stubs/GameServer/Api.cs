@@ -394,7 +394,7 @@ namespace GameServer
             return score;
         }
 
-        /// <summary>An EventData (FutariataFukuwaraContentShcema.cs) for the user: team_id -1 before joining, scores of both teams.</summary>
+        /// <summary>An EventData (EventData.cs) for the user: team_id -1 before joining, scores of both teams.</summary>
         JObject EventData(JObject ev, UserState u)
         {
             int id = (int)ev["event_id"];
