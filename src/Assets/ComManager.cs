@@ -4,7 +4,6 @@ public class ComManager
 	public ComManager (){ }
 	public static SystemLanguage GetSystemLanguage ()
 	{
-		SystemLanguage	lang = UnityEngine.Application.systemLanguage;
-		return lang;
+		return UnityEngine.Application.systemLanguage;
 	}
 }

@@ -49,11 +49,11 @@ public class TimeManager : MonoBehaviour
         if (SingletonMonoBehaviour<GameStateManager>.Instance.GetNowState() == GameStateManager.eGameState.Main)
           {
             //前回終了時の記録
-            Login_TimeGet PauseParap = JsonConvert.DeserializeObject<Login_TimeGet>(PlayerPrefs.GetString(PAUSE_TIME_KEY));
+            Login_TimeGet PauseRecord = JsonConvert.DeserializeObject<Login_TimeGet>(PlayerPrefs.GetString(PAUSE_TIME_KEY));
             if (PlayerPrefs.HasKey(PAUSE_TIME_KEY))
             {
                 System.DateTime NowTime = new System.DateTime(req.Type.Function.y, req.Type.Function.m, req.Type.Function.d, req.Type.Function.h, req.Type.Function.i, req.Type.Function.s);
-                System.DateTime PauseTime = new System.DateTime(PauseParap.Type.Function.y, PauseParap.Type.Function.m, PauseParap.Type.Function.d, PauseParap.Type.Function.h, PauseParap.Type.Function.i, PauseParap.Type.Function.s);
+                System.DateTime PauseTime = new System.DateTime(PauseRecord.Type.Function.y, PauseRecord.Type.Function.m, PauseRecord.Type.Function.d, PauseRecord.Type.Function.h, PauseRecord.Type.Function.i, PauseRecord.Type.Function.s);
 
                 //日が変わっているみたいだから強制的にゲーム終了
                 if (NowTime.Day != PauseTime.Day)
@@ -61,8 +61,7 @@ public class TimeManager : MonoBehaviour
                     if(bApplicationResume)
                     {
                         bApplicationResume = false;
-                        MessageManager.MessageTask ErrorMassage = new MessageManager.MessageTask(TextExtension.localize("確認"), TextExtension.localize("日付が変わりました。") + "\n\n" + TextExtension.localize("タイトルに戻ります。"), MessageManager.eMessageType.OK, null, -1, true);
-                        SingletonMonoBehaviour<MessageManager>.Instance.MessageView(ErrorMassage);
+                        SingletonMonoBehaviour<MessageManager>.Instance.MessageView(new MessageManager.MessageTask(TextExtension.localize("確認"), TextExtension.localize("日付が変わりました。") + "\n\n" + TextExtension.localize("タイトルに戻ります。"), MessageManager.eMessageType.OK, null, -1, true));
                         return;
                     }
                 }
@@ -106,7 +105,7 @@ public class TimeManager : MonoBehaviour
                 //ミニゲーム用
                 GameObject Main = GameStateManager.GetGameInstans(GameStateManager.eGameState.Non);
                 SwarmManager Swarm = Main.GetComponent<Main>().swarmManager;
-                AdsCreature Hidou = Main.GetComponent<Main>().swarmManager.GetComponent<AdsCreature>();
+                AdsCreature adsCreature = Main.GetComponent<Main>().swarmManager.GetComponent<AdsCreature>();
 
                 Main main = Main.GetComponent<Main>();
 
@@ -115,9 +114,9 @@ public class TimeManager : MonoBehaviour
                 {
                     Swarm.Resume(sa);
                 }
-                if (Hidou)
+                if (adsCreature)
                 {
-                    Hidou.Resume(sa);
+                    adsCreature.Resume(sa);
                 }
                 if(main)
                 {
@@ -140,11 +139,11 @@ public class TimeManager : MonoBehaviour
         if (SingletonMonoBehaviour<GameStateManager>.Instance.GetNowState() == GameStateManager.eGameState.MiniGameSelect)
         {
             //前回終了時の記録
-            Login_TimeGet PauseParap = JsonConvert.DeserializeObject<Login_TimeGet>(PlayerPrefs.GetString(BATTERY_PAUSE_TIME_KEY));
+            Login_TimeGet PauseRecord = JsonConvert.DeserializeObject<Login_TimeGet>(PlayerPrefs.GetString(BATTERY_PAUSE_TIME_KEY));
             if (PlayerPrefs.HasKey(BATTERY_PAUSE_TIME_KEY))
             {
                 System.DateTime NowTime = new System.DateTime(req.Type.Function.y, req.Type.Function.m, req.Type.Function.d, req.Type.Function.h, req.Type.Function.i, req.Type.Function.s);
-                System.DateTime PauseTime = new System.DateTime(PauseParap.Type.Function.y, PauseParap.Type.Function.m, PauseParap.Type.Function.d, PauseParap.Type.Function.h, PauseParap.Type.Function.i, PauseParap.Type.Function.s);
+                System.DateTime PauseTime = new System.DateTime(PauseRecord.Type.Function.y, PauseRecord.Type.Function.m, PauseRecord.Type.Function.d, PauseRecord.Type.Function.h, PauseRecord.Type.Function.i, PauseRecord.Type.Function.s);
 
                 //日が変わっているみたいだから強制的にゲーム終了
                 if (NowTime.Day != PauseTime.Day)
@@ -152,8 +151,7 @@ public class TimeManager : MonoBehaviour
                     if (bApplicationResume)
                     {
                         bApplicationResume = false;
-                        MessageManager.MessageTask ErrorMassage = new MessageManager.MessageTask(TextExtension.localize("確認"), TextExtension.localize("日付が変わりました。") + "\n\n" + TextExtension.localize("タイトルに戻ります。"), MessageManager.eMessageType.OK, null, -1, true);
-                        SingletonMonoBehaviour<MessageManager>.Instance.MessageView(ErrorMassage);
+                        SingletonMonoBehaviour<MessageManager>.Instance.MessageView(new MessageManager.MessageTask(TextExtension.localize("確認"), TextExtension.localize("日付が変わりました。") + "\n\n" + TextExtension.localize("タイトルに戻ります。"), MessageManager.eMessageType.OK, null, -1, true));
                         return;
                     }
                 }
@@ -192,8 +190,8 @@ public class TimeManager : MonoBehaviour
     //アプリを再開した時と終了時にセーブ
     public void PauseTimeSave()
     {
-        Login_TimeGet PauseParap = JsonConvert.DeserializeObject<Login_TimeGet>(PlayerPrefs.GetString(PAUSE_TIME_KEY));
-        System.DateTime NowTime = new System.DateTime(PauseParap.Type.Function.y, PauseParap.Type.Function.m, PauseParap.Type.Function.d, PauseParap.Type.Function.h, PauseParap.Type.Function.i, PauseParap.Type.Function.s);
+        Login_TimeGet PauseRecord = JsonConvert.DeserializeObject<Login_TimeGet>(PlayerPrefs.GetString(PAUSE_TIME_KEY));
+        System.DateTime NowTime = new System.DateTime(PauseRecord.Type.Function.y, PauseRecord.Type.Function.m, PauseRecord.Type.Function.d, PauseRecord.Type.Function.h, PauseRecord.Type.Function.i, PauseRecord.Type.Function.s);
         NowTime = NowTime.AddSeconds(ProgressTime);
         PlayerPrefs.SetString(PAUSE_TIME_KEY, JsonConvert.SerializeObject(new Login_TimeGet(NowTime.Year, NowTime.Month, NowTime.Day, NowTime.Hour, NowTime.Minute, NowTime.Second)));
         PlayerPrefs.Save();
@@ -201,8 +199,8 @@ public class TimeManager : MonoBehaviour
 
     public void BatteryPauseTimeSave()
     {
-        Login_TimeGet PauseParap = JsonConvert.DeserializeObject<Login_TimeGet>(PlayerPrefs.GetString(BATTERY_PAUSE_TIME_KEY));
-        System.DateTime NowTime = new System.DateTime(PauseParap.Type.Function.y, PauseParap.Type.Function.m, PauseParap.Type.Function.d, PauseParap.Type.Function.h, PauseParap.Type.Function.i, PauseParap.Type.Function.s);
+        Login_TimeGet PauseRecord = JsonConvert.DeserializeObject<Login_TimeGet>(PlayerPrefs.GetString(BATTERY_PAUSE_TIME_KEY));
+        System.DateTime NowTime = new System.DateTime(PauseRecord.Type.Function.y, PauseRecord.Type.Function.m, PauseRecord.Type.Function.d, PauseRecord.Type.Function.h, PauseRecord.Type.Function.i, PauseRecord.Type.Function.s);
         NowTime = NowTime.AddSeconds(ProgressTime);
         PlayerPrefs.SetString(BATTERY_PAUSE_TIME_KEY, JsonConvert.SerializeObject(new Login_TimeGet(NowTime.Year, NowTime.Month, NowTime.Day, NowTime.Hour, NowTime.Minute, NowTime.Second)));
         PlayerPrefs.Save();

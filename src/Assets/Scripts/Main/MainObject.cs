@@ -164,9 +164,9 @@ public class MainObject : MonoBehaviour {
         if (LightEffect)
         {
             LightEffect.GetComponent<MotionSetting>().StopMove();
-            var test = GameStatusData.LightColor[color];
-            test = new Color(test.r, test.g, test.b, 0.43137254901960784313725490196078f);
-            LightEffect.color = test;
+            var col = GameStatusData.LightColor[color];
+            col = new Color(col.r, col.g, col.b, 0.43137254901960784313725490196078f);
+            LightEffect.color = col;
             LightEffect.GetComponent<MotionSetting>().StartMove();
 
             FeverEffectOff();

@@ -91,9 +91,9 @@ public class SwarmManager : MonoBehaviour
 
     float GetWaitTime(int Power, bool flowOfTime, bool isFever)
     {
-        float rare = isFever == true? GameStatusData.FeverCreatureWait : GameStatusData.CreatureWait;
-        float power = flowOfTime == true ? GameStatusData.DaytimePercent : GameStatusData.NightPercent;
-        return rare / GameStatusData.LightPowerPercent[Power] / power;
+        float wait = isFever == true? GameStatusData.FeverCreatureWait : GameStatusData.CreatureWait;
+        float timePercent = flowOfTime == true ? GameStatusData.DaytimePercent : GameStatusData.NightPercent;
+        return wait / GameStatusData.LightPowerPercent[Power] / timePercent;
     }
 
     public void Pause()
@@ -207,19 +207,19 @@ public class SwarmManager : MonoBehaviour
 
             time_fot += time;
 
-            if(time_fot >= 6.0f * 60f * 60f)
+            if(time_fot >= Main.FLOW_OF_TIME)
             {
                 time_fotVec = !time_fotVec;
                 time_fot = 0;
             }
 
-            float waitTime = GetWaitTime(Power, main.GetNowFlowOfTime(time_fot, time_fotVec == true ? 1 : 0), feverTime > 0f ? true : false);
+            float waitTime = GetWaitTime(Power, main.GetNowFlowOfTime(time_fot, time_fotVec == true ? (int)Plant_Move.eMoveStat.Right : (int)Plant_Move.eMoveStat.Left), feverTime > 0f ? true : false);
             time = waitTime;
             Sub -= waitTime;
             feverTime -= waitTime;
             if (Sub <= 0f)
             {
-                SubRate += (double)((Sub + waitTime));
+                SubRate += Sub + waitTime;
                 break;
             }
 
@@ -291,8 +291,7 @@ public class SwarmManager : MonoBehaviour
             if (MainUI.GetComponent<Main_UI>())
             {
                 UserManager.userdata.ViewCoin += AddCoin;
-                int CoinCnt = UserManager.userdata.ViewCoin;
-                MainUI.GetComponent<Main_UI>().CoinViewUpdate(CoinCnt);
+                MainUI.GetComponent<Main_UI>().CoinViewUpdate(UserManager.userdata.ViewCoin);
             }
             return false;
         }
@@ -346,12 +345,12 @@ public class SwarmManager : MonoBehaviour
         }
         string[] LevelList = csv.GetNoData(level);
         //使用場所のないレベルは出さない
-        bool bExlend = false;
+        bool bFreePosEx = false;
         for(int i=0; i<SwarmLandPosList.Count; i++)
         {
             if(SwarmLandPosList[i].isUsed == false && (int)SwarmLandPosList[i].PosType == int.Parse(LevelList[3]))
             {
-                bExlend = true;
+                bFreePosEx = true;
             }
         }
         //コモレア調査
@@ -375,7 +374,7 @@ public class SwarmManager : MonoBehaviour
 
 
 
-        if (bCommonEx == false && bExlend == false)
+        if (bCommonEx == false && bFreePosEx == false)
         {
             int AddCoin = GameStatusData.RareCoin[RareResult];
             UserManager.CoinUp(AddCoin,false);
@@ -383,8 +382,7 @@ public class SwarmManager : MonoBehaviour
             if (MainUI.GetComponent<Main_UI>())
             {
                 UserManager.userdata.ViewCoin += AddCoin;
-                int CoinCnt = UserManager.userdata.ViewCoin;
-                MainUI.GetComponent<Main_UI>().CoinViewUpdate(CoinCnt);
+                MainUI.GetComponent<Main_UI>().CoinViewUpdate(UserManager.userdata.ViewCoin);
             }
             return false;
         }
@@ -425,8 +423,7 @@ public class SwarmManager : MonoBehaviour
             if (MainUI.GetComponent<Main_UI>())
             {
                 UserManager.userdata.ViewCoin += AddCoin;
-                int CoinCnt = UserManager.userdata.ViewCoin;
-                MainUI.GetComponent<Main_UI>().CoinViewUpdate(CoinCnt);
+                MainUI.GetComponent<Main_UI>().CoinViewUpdate(UserManager.userdata.ViewCoin);
             }
             Destroy(SwarmLandPosList[Where].instance.gameObject);
         }

@@ -50,8 +50,7 @@ public class TransitionManager : MonoBehaviour
     public void TargetMomentIn()
     {
 
-        Color a = new Color(TransitionColor.r, TransitionColor.g, TransitionColor.b, 0);
-        TransitionTarget.color = a;
+        TransitionTarget.color = new Color(TransitionColor.r, TransitionColor.g, TransitionColor.b, 0);
     }
 
     void ImageTypeCustom(eTransitionType TransitionType)
