@@ -229,14 +229,14 @@ public class MotionSetting : MonoBehaviour
                 }
                 break;
             case eVector.u:
-                int func = (int)MotionData.eTime.UpdateTime;
-                switch (data.TimeType[func])
+                int updateTime = (int)MotionData.eTime.UpdateTime;
+                switch (data.TimeType[updateTime])
                 {
                     case MotionData.ePointType.Normal:
-                        Point_rate = data.Time[func];
+                        Point_rate = data.Time[updateTime];
                         break;
                     case MotionData.ePointType.Random:
-                        Point_rate = Random.Range(data.Time_Min[func], data.Time_Max[func]);
+                        Point_rate = Random.Range(data.Time_Min[updateTime], data.Time_Max[updateTime]);
                         break;
                 }
                 break;
@@ -2315,14 +2315,14 @@ public class MotionSetting : MonoBehaviour
 
             for (int m = 0; m < FunctionDataList.Count; m++)
             {
-                FunctionDataList[m].Time[3] = PointRateGet(FunctionDataList[m], MotionData.ePoint.Start, eVector.u);
+                FunctionDataList[m].Time[(int)MotionData.eTime.UpdateTime] = PointRateGet(FunctionDataList[m], MotionData.ePoint.Start, eVector.u);
                 bMessageEnd.Add(false);
             }
             do
             {
                 for (int m = 0; m < FunctionDataList.Count; m++)
                 {
-                    if (FunctionDataList[m].Time[3] <= time && !bMessageEnd[m])
+                    if (FunctionDataList[m].Time[(int)MotionData.eTime.UpdateTime] <= time && !bMessageEnd[m])
                     {
                         FunctionDataList[m].FunctionTarget.SendMessage(FunctionDataList[m].FunctionName);
                         bMessageEnd[m] = true;
@@ -2360,7 +2360,7 @@ public class MotionSetting : MonoBehaviour
 
             for (int m = 0; m < TextDataList.Count; m++)
             {
-                TextDataList[m].Time[3] = PointRateGet(TextDataList[m], MotionData.ePoint.Start, eVector.u);
+                TextDataList[m].Time[(int)MotionData.eTime.UpdateTime] = PointRateGet(TextDataList[m], MotionData.ePoint.Start, eVector.u);
                 bMessageEnd.Add(false);
             }
             text.text = InitText;
@@ -2368,7 +2368,7 @@ public class MotionSetting : MonoBehaviour
             {
                 for (int m = 0; m < TextDataList.Count; m++)
                 {
-                    if (TextDataList[m].Time[3] <= time && !bMessageEnd[m])
+                    if (TextDataList[m].Time[(int)MotionData.eTime.UpdateTime] <= time && !bMessageEnd[m])
                     {
                         switch(TextDataList[m].TextCreate)
                         {
