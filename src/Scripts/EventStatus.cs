@@ -79,7 +79,7 @@ public class EventStatus : MonoBehaviour
         PeriodText.text = data.event_start_date + "  ～ \n     " + data.event_end_date;
         MyTeamText.LocalizeTextSet(data.join_team_strings[data.team_id]);
 
-        MyTeamText.color = new Color(1, 1, 1, 1);
+        MyTeamText.color = Color.white;
 
         TeamFrame.sprite = TeamFrameSprite[1];
 

@@ -537,7 +537,7 @@ public class StartUp : MonoBehaviour
         obj.GetComponent<Other_UI>().InheritingObjSetActive(false);
 
         //他メニュー子供の消滅(BGMセレクト)
-        obj.GetComponent<Other_UI>().BGMSelectObjSetActive(false);
+        obj.GetComponent<Other_UI>().BGMObjSetActive(false);
 
         //マルチタッチ
         Input.multiTouchEnabled = false;

@@ -27,7 +27,7 @@ public class Configuration_UI : MonoBehaviour
         // 言語切り替え用データがおかしかったら
         if (SaveData.GetUserData().nLanguage == -1)
         {
-            SaveData.GetUserData().nLanguage = 0;
+            SaveData.GetUserData().nLanguage = (int)LocalizeLoad.eLanguage.Japanese;
         }
         LocalizeButton[SaveData.GetUserData().nLanguage].sprite = OnOffSprite[0];
     }
@@ -108,7 +108,7 @@ public class Configuration_UI : MonoBehaviour
         // 予期せぬ値が入っていたら日本語に変更
         if (SaveData.GetUserData().nLanguage == -1)
         {
-            SaveData.GetUserData().nLanguage = 0;
+            SaveData.GetUserData().nLanguage = (int)LocalizeLoad.eLanguage.Japanese;
         }
         LocalizeButton[SaveData.GetUserData().nLanguage].sprite = OnOffSprite[1];
 

@@ -94,7 +94,7 @@ public class CreaturePicture_UI : MonoBehaviour
         
         ViewNameText.LocalizeTextSet(CreatureData[ 1 ]);
         
-        if( (int)LocalizeLoad.NowLanguage == 0 )
+        if( LocalizeLoad.NowLanguage == LocalizeLoad.eLanguage.Japanese )
         {
             string TextName = string.Empty;
             string [] CutName = ViewNameText.text.Split('\n');
@@ -213,7 +213,7 @@ public class CreaturePicture_UI : MonoBehaviour
         Page2.text = ((NowPage+1)*2).ToString() + "/" + maxPage.ToString();
 
         float have = CreaturePictureList.Count;
-        int percent = (int)((float)(have / CreatureLength) * 100);
+        int percent = (int)(have / CreatureLength * 100);
         PercentText.text = percent.ToString() + "%";
 
     }

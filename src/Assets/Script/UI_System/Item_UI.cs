@@ -123,7 +123,6 @@ public class Item_UI : MonoBehaviour
     public void UseNumDownButton()
     {
         int Down = UseNum - 1;
-        int getCnt = UserManager.userdata.nPurchase_BatteryGet;
 
         if (0 <= Down)
         {

@@ -76,11 +76,9 @@ public class Notice_UI : MonoBehaviour
 
                 AppliIconImage[i].texture = www.texture;
                 www.Dispose();
-                AppliIconImage[i].color = new Color(1, 1, 1, 1);
+                AppliIconImage[i].color = Color.white;
 
-                string URL = string.Empty;
-
-                URL = data[Index[i]].google;
+                string URL = data[Index[i]].google;
 
                 AppliIconImage[i].GetComponent<ButtonSystem>().Event.AddListener(() => GetComponent<StateMoveButton>().GameIconButton(URL));
             }

@@ -54,7 +54,7 @@ public class Other_UI : MonoBehaviour
         InheritingObj.SetActive(flag);
     }
 
-    public void BGMSelectObjSetActive(bool flag)
+    public void BGMObjSetActive(bool flag)
     {
         BGMObj.SetActive(flag);
     }
@@ -108,7 +108,7 @@ public class Other_UI : MonoBehaviour
         NowPlayNo = 0;
         BGMSelect(SaveData.GetUserData().nBGMNo);
 
-        BGMSelectObjSetActive(true);
+        BGMObjSetActive(true);
 
         ButtonSystem.ButtonEventEnd();
     }

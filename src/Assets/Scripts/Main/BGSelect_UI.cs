@@ -152,7 +152,7 @@ public class BGSelect_UI : MonoBehaviour
                     Destroy(BG_Image[i].sprite.texture);
                 }
                 BG_Image[i].sprite = SingletonMonoBehaviour<AssetBundleManager>.Instance.BGSpriteGet(No);
-                BG_Image[i].color = new Color(1, 1, 1, 1);
+                BG_Image[i].color = Color.white;
 
                 BG_Image_Button[i].Event.RemoveAllListeners();
                 BG_Image_Button[i].Event.AddListener(() => BGSelectButton(No));

@@ -87,20 +87,17 @@ public class Shop_UI : MonoBehaviour
 
     public void CoinShopGet()
     {
-        CoinShop_Get Params = new CoinShop_Get();
-        StartCoroutine(Common.SendData(Params, CoinShopGetRequest));
+        StartCoroutine(Common.SendData(new CoinShop_Get(), CoinShopGetRequest));
     }
 
     public void CoinShopPay()
     {
-        CoinShop_Pay Params = new CoinShop_Pay(SelectBuyId,SelectBuyType);
-        StartCoroutine(Common.SendData(Params, CoinShopPayRequest));
+        StartCoroutine(Common.SendData(new CoinShop_Pay(SelectBuyId,SelectBuyType), CoinShopPayRequest));
     }
 
     public void PurchaseShopGet()
     {
-        PurchaseShop_Get Params = new PurchaseShop_Get();
-        StartCoroutine(Common.SendData(Params, PurchaseShopGetRequest));
+        StartCoroutine(Common.SendData(new PurchaseShop_Get(), PurchaseShopGetRequest));
     }
 
     public void CoinShopGetRequest(string Request)

@@ -27,7 +27,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
     public AudioSource AttachSESource;
     float _bgmFadeSpeedRate = 0.9f;
 
-    Dictionary<string, AudioClip> _Dic = new Dictionary<string, AudioClip>();
+    Dictionary<string, AudioClip> _seDic = new Dictionary<string, AudioClip>();
     private Dictionary<string, float> isPlaySEList = new Dictionary<string, float>();
 
     private Dictionary<string,AudioClip> InAdvanceDownloadBGM = new Dictionary<string, AudioClip>();
@@ -54,7 +54,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
             yield return null;
         }
 
-        _Dic = new Dictionary<string, AudioClip>();
+        _seDic = new Dictionary<string, AudioClip>();
 
 
         var AudioClipsAssetBundle = AssetBundleManager.AssetBundleData[AssetBundleManager.AssetBundleName[3]].LoadAllAssetsAsync();
@@ -67,7 +67,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
         Object[] data = AudioClipsAssetBundle.allAssets;
         for (int i = 0; i < data.Length; i++)
         {
-            _Dic[data[i].name] = (AudioClip)data[i];
+            _seDic[data[i].name] = (AudioClip)data[i];
         }
 
         if(SingletonMonoBehaviour<ConnectingManager>.Instance)
@@ -93,7 +93,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
             yield return null;
         }
 
-        while (_Dic.Count == 0)
+        while (_seDic.Count == 0)
         {
             yield return null;
         }
@@ -103,14 +103,14 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
         foreach (string key in isPlaySEList.Keys)
         {
-            if (key == next && _Dic[next].length - isPlaySEList[key] <= 0.1f)
+            if (key == next && _seDic[next].length - isPlaySEList[key] <= 0.1f)
             {
                 yield break;
             }
         } 
         
-        isPlaySEList[next] = _Dic[next].length;
-        AttachSESource.PlayOneShot(_Dic[next]);
+        isPlaySEList[next] = _seDic[next].length;
+        AttachSESource.PlayOneShot(_seDic[next]);
     }
 
     //BGMダウンロード処理
