@@ -60,7 +60,7 @@ public class MiniGame_2 : MonoBehaviour
 				}
 	
 				PanelNo.Remove(OldPanelNo);
-				NowPanelNo = PanelNo[(int)Random.Range(0, PanelNo.Count)];
+				NowPanelNo = PanelNo[Random.Range(0, PanelNo.Count)];
 				if (!panel[OldPanelNo].GetComponent<MotionSetting>().isPlay_Function) {
 					panel[OldPanelNo].gameObject.SetActive(false);
 				}

@@ -23,7 +23,7 @@ public class MiniGame_3 : MonoBehaviour
 	public List<GameObject> Moyaseru = new List<GameObject>();
 	public List<GameObject> Moyasenai = new List<GameObject>();
 
-	float time = 2.0f;
+	float time = CREATE_TIME_1;
 	//生成したゴミ
 	List<GameObject> Gomi = new List<GameObject>();
 	//タップ回数
@@ -84,7 +84,7 @@ public class MiniGame_3 : MonoBehaviour
 		}
 		Gomi.Clear();
 		nTapCnt = 0;
-		time = 2.0f;
+		time = CREATE_TIME_1;
 	}
 
 	//タップ成功

@@ -89,20 +89,20 @@ public class MiniGame_4 : MonoBehaviour
 			//一定以上フリックしたら得点の加算とパーティクル破けるエフェクト
 			if (MoveX >= 0.08f) {
 				//Balloonの上にマウスがあるか確認
-				bool bError = false;
+				bool bOnBalloon = false;
 				PointerEventData pointerEventData = new PointerEventData(EventSystem.current);
 				pointerEventData.position = Input.mousePosition;
 				List<RaycastResult> raycastResultsList = new List<RaycastResult>();
 				EventSystem.current.RaycastAll(pointerEventData, raycastResultsList);
 				for (int i = 0; i < raycastResultsList.Count; i++) {
 					if (raycastResultsList[i].gameObject.name == "Balloon") {
-						bError = true;
+						bOnBalloon = true;
 						break;
 					}
 				}
 
 			
-				if (bError) {
+				if (bOnBalloon) {
 					SingletonMonoBehaviour<AudioManager>.Instance.PlaySound_SE("SE_Balloon");
 					miniGameManager.NowScoreAdd(GameStatusData.MiniGame_OneScore[(int)GameStatusData.eMiniGame_OneScore.Index_Cloth]);
 					ClothEffect.Emit(5);
