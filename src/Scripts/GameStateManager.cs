@@ -64,7 +64,7 @@ public class GameStateManager : SingletonMonoBehaviour<GameStateManager>
 
         public void Create()
         {
-            MyObjectInstance = (GameObject)Instantiate(MyObjectPrefab);
+            MyObjectInstance = Instantiate(MyObjectPrefab);
             isActive = true;
         }
 
@@ -89,7 +89,7 @@ public class GameStateManager : SingletonMonoBehaviour<GameStateManager>
 
         public void Create()
         {
-            UIInstance = (GameObject)Instantiate(UIPrefab);
+            UIInstance = Instantiate(UIPrefab);
             isActive = true;
         }
 

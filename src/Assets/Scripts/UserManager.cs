@@ -505,7 +505,7 @@ public class UserManager : MonoBehaviour
         EncryptedPlayerPrefs.SaveString(TOKEN_KEY, res.Type.Function.token);
 
         SingletonMonoBehaviour<TutorialManager>.Instance.bTutorialActive = true;
-        SaveData.GetInternalData().nTutorialNo = 0;
+        SaveData.GetInternalData().nTutorialNo = (int)TutorialManager.eTutorialState.Start;
 
         SaveData.Save();
     }
@@ -792,10 +792,10 @@ public class UserManager : MonoBehaviour
             if(LogInBonusData.index != -1)
             {
                 var LogInBonusObj = Instantiate(LogInBonusPrefab);
-                var logb = LogInBonusObj.GetComponent<LogInBonus>();
-                StartCoroutine(logb.BonusStart(LogInBonusData));
+                var logInBonus = LogInBonusObj.GetComponent<LogInBonus>();
+                StartCoroutine(logInBonus.BonusStart(LogInBonusData));
                 SingletonMonoBehaviour<AudioManager>.Instance.PlaySound_BGM("BGM_Slot");
-                yield return new WaitWhile(() => logb && logb.GetisSlot());
+                yield return new WaitWhile(() => logInBonus && logInBonus.GetisSlot());
                 LogInBonusData = new Login_Login.type.function.Bonus();
             }
             HomeBGMPlay();
@@ -803,8 +803,7 @@ public class UserManager : MonoBehaviour
             if (SaveData.GetInternalData().bEventResult)
             {
                 var EventResultObj = Instantiate(EventStatusPrefab);
-                var Evesta = EventResultObj.GetComponent<EventStatus>();
-                Evesta.Init(1, ResultEventData);
+                EventResultObj.GetComponent<EventStatus>().Init(1, ResultEventData);
                 yield return new WaitWhile(()=>EventResultObj);
                 SaveData.GetInternalData().bEventResult = false;
                 SaveData.Save();

@@ -89,39 +89,39 @@ public class ScreenShot : MonoBehaviour
             string folder = string.Empty;
 
             var bytes = screenShot_FrameIn.EncodeToPNG();
-            var text = "ScreenShot" + ".png";
+            var fileName = "ScreenShot" + ".png";
 
             folder = Application.persistentDataPath + "/../Library/ScreenShot/";
 
             Common.SafeCreateDirectory(folder);
 
-            File.WriteAllBytes(folder + text, bytes);
+            File.WriteAllBytes(folder + fileName, bytes);
         }
         else if (Application.platform == RuntimePlatform.Android)
         {
             string folder = string.Empty;
 
             var bytes = screenShot_FrameIn.EncodeToPNG();
-            var text = "ScreenShot" + ".png";
+            var fileName = "ScreenShot" + ".png";
 
             folder = Application.persistentDataPath + "/ScreenShot/";
 
             Common.SafeCreateDirectory(folder);
 
-            File.WriteAllBytes(folder + text, bytes);
+            File.WriteAllBytes(folder + fileName, bytes);
         }
         else
         {
             string folder = string.Empty;
 
             var bytes = screenShot_FrameIn.EncodeToPNG();
-            var text = "ScreenShot_" + System.DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".png";
+            var fileName = "ScreenShot_" + System.DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".png";
 
             folder = Application.dataPath + "/ScreenShot/";
 
             Common.SafeCreateDirectory(folder);
 
-            File.WriteAllBytes(folder + text, bytes);
+            File.WriteAllBytes(folder + fileName, bytes);
         }
 
         if (bMatchChange)
