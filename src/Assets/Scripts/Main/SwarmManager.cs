@@ -493,7 +493,7 @@ public class SwarmManager : MonoBehaviour
                         {
                             if (i % 2 == 1)
                             {
-                                plusDis += baseDis / (float)(Setting.PosMotionDataList.Count / 2);
+                                plusDis += baseDis / (Setting.PosMotionDataList.Count / 2);
                                 Setting.PosMotionDataList[i].Point[2] = plusDis;
                                 Setting.PosMotionDataList[i].Point[3] = plusDis;
                             }
@@ -531,7 +531,7 @@ public class SwarmManager : MonoBehaviour
                         {
                             if (i % 2 == 1)
                             {
-                                plusDis += baseDis / (float)(Setting.PosMotionDataList.Count / 2);
+                                plusDis += baseDis / (Setting.PosMotionDataList.Count / 2);
                                 Setting.PosMotionDataList[i].Point[2] = plusDis;
                                 Setting.PosMotionDataList[i].Point[3] = plusDis;
                             }
@@ -569,7 +569,7 @@ public class SwarmManager : MonoBehaviour
                         {
                             if (i % 2 == 1)
                             {
-                                plusDis += baseDis / (float)(Setting.PosMotionDataList.Count / 2);
+                                plusDis += baseDis / (Setting.PosMotionDataList.Count / 2);
                                 Setting.PosMotionDataList[i].Point[1] = plusDis;
                                 Setting.PosMotionDataList[i].Point[2] = plusDis;
                                 Setting.PosMotionDataList[i].Point[3] = plusDis;
