@@ -8,8 +8,12 @@ export CATLIGHT_SERVER_STATE="${CATLIGHT_SERVER_STATE:-$HOME/.local/share/CatLig
 export CATLIGHT_SERVER_URL="http://127.0.0.1:$CATLIGHT_SERVER_PORT/"
 mkdir -p "$(dirname "$CATLIGHT_SERVER_STATE")"
 dotnet build -v q --nologo CatLight.sln >/dev/null
-dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll >/dev/null &
+exec 3< <(exec dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll </dev/null)
 server=$!
 trap 'kill $server 2>/dev/null; wait $server 2>/dev/null' EXIT
-for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/$CATLIGHT_SERVER_PORT) 2>/dev/null && break; sleep 0.1; done
+# The game starts once the server prints that it listens: a connection made while it starts can end it.
+line=
+until [[ $line == *"listening on"* ]]; do read -r line <&3 || break; done
+cat <&3 >/dev/null &
+exec 3<&-
 dotnet example/bin/Debug/net10.0/Example.dll
